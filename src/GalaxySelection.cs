@@ -1,0 +1,66 @@
+using UnityEngine;
+using SIS;
+using SimpleJSON;
+// Manages the unlockables for the galaxies
+
+public class GalaxySelection : MonoBehaviour {
+
+	public GalaxyManager galaxyManager;
+	public int id; // 0 = tutorial, 1 = mushroom, 2 = prime, 3 = frozen
+
+	public GameObject SpriteCover;
+	public BoxCollider coll;
+	public UILabel Lable;
+
+	private string unknown = "Unknown_area";
+
+
+
+	/// <summary>
+	/// A galaxy stays covered and unclickable until its own player-data value is at least 1; a
+	/// missing value reads as 0 and so stays locked.
+	/// </summary>
+	private void Start() {
+		JSONNode xpNode = DBManager.GetPlayerData("tutorial");
+		JSONNode xpNode1 = DBManager.GetPlayerData("mushroom");
+		JSONNode xpNode2 = DBManager.GetPlayerData("prime");
+		JSONNode xpNode3 = DBManager.GetPlayerData("frozen");
+		// Only the node matching this id is checked, and an id outside 0 to 3 leaves the button
+		// open.
+		if(id == 0){
+			if(xpNode.AsInt < 1){
+				SpriteCover.SetActive(true);
+				Lable.gameObject.SetActive(false);
+				// With the collider off, OnPress never fires, so a locked galaxy cannot be
+				// selected.
+				coll.enabled = false;
+			}
+		} else if(id == 1){
+			if(xpNode1.AsInt < 1){
+				SpriteCover.SetActive(true);
+				Lable.gameObject.SetActive(false);
+				coll.enabled = false;
+			}
+
+		}else if(id == 2){
+			if(xpNode2.AsInt < 1){
+				SpriteCover.SetActive(true);
+				Lable.gameObject.SetActive(false);
+				coll.enabled = false;
+			}
+		}else if(id == 3){
+			if(xpNode3.AsInt < 1){
+				SpriteCover.SetActive(true);
+				Lable.gameObject.SetActive(false);
+				coll.enabled = false;
+			}
+		}
+	}
+	// Press a button
+	private void OnPress(bool isSelected){
+		// Selection happens on press down, not on release.
+		if(isSelected){
+			galaxyManager.GalaxySelect(id);
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class NoLeaderBoardButtons : MonoBehaviour {
+
+	public delegate void OnLogIn();
+	
+	public static event OnLogIn onLogIn;
+
+	public GameObject log_in;
+	public GameObject notNow;
+	public GameObject FB_button;
+
+	void Start () {
+		UIEventListener.Get(log_in).onClick += Press;
+		UIEventListener.Get(notNow).onClick += NotNow;
+	}
+
+	/// <summary>
+	/// onLogIn is raised only while FB_button is visible, and without a null check.
+	/// </summary>
+	private void Press(GameObject go){
+		if(FB_button.activeSelf){
+			onLogIn();
+		}
+	}
+	private void NotNow(GameObject go){
+		gameObject.SetActive(false);
+	}
+}

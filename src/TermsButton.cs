@@ -1,0 +1,41 @@
+using UnityEngine;
+using SIS;
+using Holoville.HOTween;
+using SimpleJSON;
+
+public class TermsButton : MonoBehaviour {
+
+	public GameObject termsButton;
+    public GameObject okButton;
+    public GameObject Log_in;
+    public GameObject Sign;
+    string URL = "http://game.example/championship.html";
+
+    public delegate void OnLogIn();
+    public static event OnLogIn onLogIn;
+
+
+    /// <summary>
+    /// Handlers are added on every enable and never removed, so each re-enable stacks another call
+    /// per click.
+    /// </summary>
+    void OnEnable() {
+        UIEventListener.Get(termsButton).onClick += GotoWeb;
+        UIEventListener.Get(okButton).onClick += CloseWin;
+        UIEventListener.Get(Log_in).onClick += SignIn;
+    }
+
+    void SignIn(GameObject go) {
+        // Throws if no listener is subscribed.
+        onLogIn();
+    }
+    void GotoWeb(GameObject go) {
+        Application.OpenURL(URL);
+    }
+
+    void CloseWin(GameObject go) {
+        Sign.SetActive(false);
+    }
+
+
+}
