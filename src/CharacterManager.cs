@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Holoville.HOTween;
-using System.Runtime.Remoting.Messaging;
 using ObsaRel;
 using System.Text;
 using System.IO;

@@ -1,0 +1,51 @@
+// The start: plays the engine's part. It builds the scenes, loads level 0, runs the frame loop and
+// acts as the player, printing what happens.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	const float Frame = 1f / 30f;
+
+	public static void Main(string[] args)
+	{
+		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-example-prefs.json");
+		PlayerPrefs.DeleteAll();
+		// A saved profile that has been through the tutorial (level 2's code is not in the game).
+		SIS.DBManager.SetPlayerData("tutorial", new SimpleJSON.JSONData(2));
+		Scenes.Register();
+		EngineHost.LevelLoaded += level => Say("level " + level + " loaded");
+		EngineHost.LoadLevel(0);
+		EngineHost.Step(Frame);
+		foreach (string movie in Handheld.Movies) Say("movie " + movie);
+		RunUntilLevel(1, 10f);
+		EngineHost.Run(0.5f, Frame);
+		Say("tap Play");
+		EngineHost.Tap(EngineHost.Find("PlayButton"));
+		Say("loading picture " + EngineHost.FindComponent<LoadingTextures>().sprite.spriteName);
+		RunUntilLevel(3, 5f);
+		EngineHost.Run(0.5f, Frame);
+		Say("tap Pause");
+		EngineHost.Tap(EngineHost.Find("Pause"));
+		Say("timeScale " + Time.timeScale);
+		EngineHost.FindComponent<PauseButton>().ResumeGame();
+		Say("resumed, timeScale " + Time.timeScale);
+		Say("tap Menu");
+		EngineHost.Tap(EngineHost.Find("Menu"));
+		RunUntilLevel(1, 1f);
+		EngineHost.Step(Frame);
+		Say("rateUs " + SIS.DBManager.GetPlayerData("rateUs").AsInt);
+		foreach (string error in Debug.Errors) Console.WriteLine(error);
+	}
+
+	static void RunUntilLevel(int level, float limit)
+	{
+		for (float t = 0; t < limit && Application.loadedLevel != level; t += Frame) EngineHost.Step(Frame);
+	}
+
+	static void Say(string text)
+	{
+		Console.WriteLine("[{0,6:F2}s] {1}", Time.time, text);
+	}
+}
