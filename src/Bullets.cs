@@ -75,7 +75,7 @@ public class Bullets : MonoBehaviour
          
             // Only the named guns get their own placement; any other selection falls through to
             // the final else, which copies the gun's position and rotation unchanged.
-            if(charMan.gunSelection == CharacterManager.GunSelection.Sprayer)
+            if(charMan.gunSelection == CharacterManager.GunSelection.Spreadgun)
             {
                 if(charMan.isSpecial == false)
                 {

@@ -3734,6 +3734,8 @@ public class CharacterManager : MonoBehaviour
         }
     }
 
+    public void AddEnergy(int energy) { bob.fuel += energy; hasNoFuel = false; }
+
     public void LifeActivate()
     {
         totCoins = SIS.DBManager.GetFunds("coins");

@@ -15,6 +15,10 @@ namespace SIS
 		{
 			public string player = "{}";
 			public Dictionary<string, int> funds = new Dictionary<string, int>();
+			/// <summary>Product id -> times bought.</summary>
+			public Dictionary<string, int> purchased = new Dictionary<string, int>();
+			/// <summary>Catalog group -> selected product ids, in the order they were selected.</summary>
+			public Dictionary<string, List<string>> selected = new Dictionary<string, List<string>>();
 		}
 
 		static Store Read()
@@ -69,6 +73,62 @@ namespace SIS
 			int total = GetFunds(currency) + value;
 			SetFunds(currency, total);
 			return total;
+		}
+	
+		public static bool isPurchased(string id)
+		{
+			return Read().purchased.TryGetValue(id, out int count) && count > 0;
+		}
+
+		/// <summary>Records a purchase; each purchase of a consumable counts once more.</summary>
+		public static void SetToPurchased(string id)
+		{
+			Store store = Read();
+			store.purchased.TryGetValue(id, out int count);
+			store.purchased[id] = count + 1;
+			Write(store);
+		}
+
+		/// <summary>A copy of the selections: catalog group -> selected ids. Groups with nothing
+		/// selected are left out.</summary>
+		public static Dictionary<string, List<string>> GetAllSelected()
+		{
+			Dictionary<string, List<string>> all = new Dictionary<string, List<string>>();
+			foreach (KeyValuePair<string, List<string>> group in Read().selected)
+				if (group.Value.Count > 0) all[group.Key] = new List<string>(group.Value);
+			return all;
+		}
+
+		/// <summary>Selects an item in its catalog group (IAPManager); with single, the group then
+		/// holds only this item. An id that no catalog group holds is not selected.</summary>
+		public static void SetToSelected(string id, bool single)
+		{
+			string group = IAPManager.GetIAPObjectGroupName(id);
+			if (string.IsNullOrEmpty(group))
+			{
+				Debug.Log("DBManager: " + id + " is in no catalog group and cannot be selected");
+				return;
+			}
+			Store store = Read();
+			if (!store.selected.TryGetValue(group, out List<string> ids))
+				store.selected[group] = ids = new List<string>();
+			if (single) ids.Clear();
+			if (!ids.Contains(id)) ids.Add(id);
+			Write(store);
+		}
+
+		public static void SetToDeselected(string id)
+		{
+			Store store = Read();
+			foreach (List<string> ids in store.selected.Values) ids.Remove(id);
+			Write(store);
+		}
+
+		public static bool isSelected(string id)
+		{
+			foreach (List<string> ids in Read().selected.Values)
+				if (ids.Contains(id)) return true;
+			return false;
 		}
 	}
 }

@@ -128,6 +128,38 @@ namespace UnityEngine
 			return null;
 		}
 
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in components)
+				if (c.GetType().Name == type && !c.destroyed) return c;
+			return null;
+		}
+
+		public Component GetComponentInChildren(Type type)
+		{
+			if (!activeInHierarchy) return null;
+			Component own = GetComponent(type);
+			if (own != null) return own;
+			foreach (Transform child in transform)
+			{
+				Component found = child.gameObject.GetComponentInChildren(type);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		/// <summary>The components of type T on this object and all below it.</summary>
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			List<T> list = new List<T>();
+			if (includeInactive || activeInHierarchy)
+			{
+				list.AddRange(GetComponents<T>());
+				foreach (Transform child in transform) list.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+			}
+			return list.ToArray();
+		}
+
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
@@ -170,6 +202,8 @@ namespace UnityEngine
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+		public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
+		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public bool CompareTag(string t) { return owner.tag == t; }
 		public void SendMessage(string methodName) { owner.SendMessage(methodName, null); }
@@ -178,14 +212,14 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool isEnabled = true;
+		bool enabledFlag = true;
 		public bool enabled
 		{
-			get { return isEnabled; }
+			get { return enabledFlag; }
 			set
 			{
-				if (isEnabled == value) return;
-				isEnabled = value;
+				if (enabledFlag == value) return;
+				enabledFlag = value;
 				EngineHost.Refresh(owner);
 			}
 		}
@@ -270,6 +304,7 @@ namespace UnityEngine
 			else rotation = Quaternion.Euler(eulers) * rotation;
 		}
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+		public void Rotate(Vector3 axis, float angle) { Rotate(axis * angle); }
 	}
 
 	/// <summary>Copies a hierarchy for Instantiate: fields are copied, references to objects inside

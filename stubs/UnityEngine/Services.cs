@@ -52,6 +52,8 @@ namespace UnityEngine
 			Log(message);
 		}
 
+		public static void LogError(object message, Object context) { LogError(message); }
+
 		public static void LogException(Exception exception)
 		{
 			LogError(exception.ToString());

@@ -15,7 +15,14 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		EngineHost.Reset();
-		PlayGameServices.Calls.Clear();
+		PlayGameServices.Reset();
+		GoogleIAB.Reset();
+		FacebookAndroid.Reset();
+		Holoville.HOTween.HOTween.Reset();
+		SoundManager.Reset();
+		HUDText.Reset();
+		EasyJoystick.Reset();
+		Thinksquirrel.Utilities.CameraShake.Reset();
 		PlayerPrefs.FilePath = prefs;
 		Scenes.Register();
 	}
