@@ -14,6 +14,8 @@ public static class Program
 		PlayerPrefs.DeleteAll();
 		// A saved profile that has been through the tutorial (level 2's code is not in the game).
 		SIS.DBManager.SetPlayerData("tutorial", new SimpleJSON.JSONData(2));
+		GameServer server = new GameServer(Path.Combine(AppContext.BaseDirectory, "leaderboard.txt"));
+		Scenes.ServerAddress = WWW.Redirect = server.Start();
 		Scenes.Register();
 		EngineHost.LevelLoaded += level => Say("level " + level + " loaded");
 		EngineHost.LoadLevel(0);
@@ -37,6 +39,7 @@ public static class Program
 		EngineHost.Step(Frame);
 		Say("rateUs " + SIS.DBManager.GetPlayerData("rateUs").AsInt);
 		foreach (string error in Debug.Errors) Console.WriteLine(error);
+		server.Stop();
 	}
 
 	static void RunUntilLevel(int level, float limit)

@@ -3,8 +3,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
+	/// <summary>The game's server (the stand-in on this machine) that the scenes' addresses point
+	/// at: "http://127.0.0.1:PORT/".</summary>
+	public static string ServerAddress = "http://127.0.0.1:1/";
+
 	/// <summary>Registers the levels that Application.LoadLevel loads.</summary>
 	public static void Register()
 	{
@@ -50,10 +54,17 @@ public static class Scenes
 		Make("GarbageCollectManager").AddComponent<GarbageCollectManager>();
 	}
 
-	// Level 1: the menu.
+	// Level 1: the menu. Its parts are built in the files beside this one.
+	static partial void MenuMain(GameObject ui);
+	static partial void MenuShop(GameObject ui);
+	static partial void MenuOnline(GameObject ui);
+
 	static void Menu()
 	{
 		GameObject ui = Make("UI Root");
+		MenuMain(ui);
+		MenuShop(ui);
+		MenuOnline(ui);
 		LoadingScreen loading = Make("LoadingScreen", ui).AddComponent<LoadingScreen>();
 		loading.PlayButton = Button("PlayButton", ui);
 		loading.mScreen = Hidden(Make("LoadingOverlay", ui));

@@ -10,6 +10,10 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	protected const float Frame = 1f / 30f;
+	/// <summary>The game's server stand-in, shared by the tests; each test starts with no messages
+	/// and no leaderboard file.</summary>
+	protected static readonly GameServer Server = new GameServer();
+	static readonly string serverAddress = Server.Start();
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".json");
 
 	protected GameTest()
@@ -24,6 +28,9 @@ public abstract class GameTest : IDisposable
 		EasyJoystick.Reset();
 		Thinksquirrel.Utilities.CameraShake.Reset();
 		PlayerPrefs.FilePath = prefs;
+		lock (Server.Messages) Server.Messages.Clear();
+		Server.LeaderboardFile = null;
+		Scenes.ServerAddress = WWW.Redirect = serverAddress;
 		Scenes.Register();
 	}
 
