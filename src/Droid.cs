@@ -93,7 +93,7 @@ public class Droid : MonoBehaviour
 						
 						SIS.DBManager.IncrementPlayerData("score", droid.points * 2);
 				}
-				charMan.Missions();
+				charMan.Missions(null, 1, 0, 0, 0, null);
 				// Clears any freeze effect so the frozen visual does not stay on the dying droid.
 				onFrozen.SetActive(false);
 

@@ -99,7 +99,7 @@ public class NyanCat : MonoBehaviour {
 					charMan.bob.score+= (cat.points*2);
 						DBManager.IncrementPlayerData ("score",cat.points*2);
 				}
-				charMan.Missions();
+				charMan.Missions(null, 1, 0, 0, 0, null);
 				onFrozen.SetActive(false);
 				DBManager.IncrementPlayerData ("enemykills",1);
 				missionCheck = false;
