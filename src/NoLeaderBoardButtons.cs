@@ -16,11 +16,11 @@ public class NoLeaderBoardButtons : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// onLogIn is raised only while FB_button is visible, and without a null check.
+	/// onLogIn is raised only while FB_button is visible.
 	/// </summary>
 	private void Press(GameObject go){
 		if(FB_button.activeSelf){
-			onLogIn();
+			if (onLogIn != null) onLogIn();
 		}
 	}
 	private void NotNow(GameObject go){

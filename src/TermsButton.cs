@@ -26,8 +26,7 @@ public class TermsButton : MonoBehaviour {
     }
 
     void SignIn(GameObject go) {
-        // Throws if no listener is subscribed.
-        onLogIn();
+        if (onLogIn != null) onLogIn();
     }
     void GotoWeb(GameObject go) {
         Application.OpenURL(URL);
