@@ -23,6 +23,13 @@ public static class Program
 		foreach (string movie in Handheld.Movies) Say("movie " + movie);
 		RunUntilLevel(1, 10f);
 		EngineHost.Run(0.5f, Frame);
+		EngineHost.Tap(EngineHost.Find("MapButton"));
+		EngineHost.Tap(EngineHost.Find("Galaxy0"));
+		Say("galaxy 0 selected: Level " + InventorySaveLoad.LoadingInt(InventorySaveLoad.Inventory.Level) + ", galaxy 1 locked " + !EngineHost.Tap(EngineHost.Find("Galaxy1")));
+		SIS.DBManager.SetFunds("coins", 600);
+		EngineHost.Tap(EngineHost.Find("CoinsToCrystal"));
+		Say("500 coins exchanged: coins " + SIS.DBManager.GetFunds("coins") + ", crystal " + SIS.DBManager.GetFunds("crystal"));
+		ShowLeaderboard();
 		Say("tap Play");
 		EngineHost.Tap(EngineHost.Find("PlayButton"));
 		Say("loading picture " + EngineHost.FindComponent<LoadingTextures>().sprite.spriteName);
@@ -40,6 +47,21 @@ public static class Program
 		Say("rateUs " + SIS.DBManager.GetPlayerData("rateUs").AsInt);
 		foreach (string error in Debug.Errors) Console.WriteLine(error);
 		server.Stop();
+	}
+
+	static void ShowLeaderboard()
+	{
+		EngineHost.Tap(EngineHost.Find("LeaderboardButton"));
+		Say("leaderboard without log-in: error panel " + EngineHost.Find("LeaderboardError").activeSelf);
+		EngineHost.Find("LeaderboardError").SetActive(false);
+		// As the Facebook log-in would: its button goes.
+		EngineHost.Find("FacebookButton").SetActive(false);
+		EngineHost.Tap(EngineHost.Find("LeaderboardButton"));
+		EngineHost.Run(0.2f, Frame);
+		EngineHost.Tap(EngineHost.Find("TopTab"));
+		foreach (UiScoreRow row in EngineHost.Find("TopGrid").GetComponentsInChildren<UiScoreRow>(false))
+			Say("top " + row.rankLable.text + " " + row.nameLable.text + " " + row.scoreLable.text);
+		EngineHost.Find("Leaderboard").SetActive(false);
 	}
 
 	static void RunUntilLevel(int level, float limit)

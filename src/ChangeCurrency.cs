@@ -26,8 +26,7 @@ public class ChangeCurrency : MonoBehaviour
 			c-=500;
 			SIS.DBManager.SetFunds("coins", c);
 			SIS.DBManager.IncreaseFunds("crystal", 1);
-			// onChanged has no null check; at least one subscriber must exist before a click.
-			onChanged(string.Empty);
+			if (onChanged != null) onChanged(string.Empty);
 		}
 	}
 	
@@ -39,7 +38,7 @@ public class ChangeCurrency : MonoBehaviour
 			d--;
 			SIS.DBManager.SetFunds("crystal", d);
 			SIS.DBManager.IncreaseFunds("coins", 300);
-			onChanged(string.Empty);
+			if (onChanged != null) onChanged(string.Empty);
 		}
 	}
 }

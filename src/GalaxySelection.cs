@@ -17,14 +17,15 @@ public class GalaxySelection : MonoBehaviour {
 
 
 	/// <summary>
-	/// A galaxy stays covered and unclickable until its own player-data value is at least 1; a
-	/// missing value reads as 0 and so stays locked.
+	/// A galaxy stays covered and unclickable until its player-data value is at least 1: "tutorial"
+	/// for galaxy 0, then the kill counter of the boss whose death leads there ("zerganoid" to 1,
+	/// "jelly" to 2, "omega" to 3); a missing value reads as 0 and so stays locked.
 	/// </summary>
 	private void Start() {
 		JSONNode xpNode = DBManager.GetPlayerData("tutorial");
-		JSONNode xpNode1 = DBManager.GetPlayerData("mushroom");
-		JSONNode xpNode2 = DBManager.GetPlayerData("prime");
-		JSONNode xpNode3 = DBManager.GetPlayerData("frozen");
+		JSONNode xpNode1 = DBManager.GetPlayerData("zerganoid");
+		JSONNode xpNode2 = DBManager.GetPlayerData("jelly");
+		JSONNode xpNode3 = DBManager.GetPlayerData("omega");
 		// Only the node matching this id is checked, and an id outside 0 to 3 leaves the button
 		// open.
 		if(id == 0){
