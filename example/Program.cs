@@ -30,6 +30,7 @@ public static class Program
 		EngineHost.Tap(EngineHost.Find("CoinsToCrystal"));
 		Say("500 coins exchanged: coins " + SIS.DBManager.GetFunds("coins") + ", crystal " + SIS.DBManager.GetFunds("crystal"));
 		ShowLeaderboard();
+		ShowShop();
 		Say("tap Play");
 		EngineHost.Tap(EngineHost.Find("PlayButton"));
 		Say("loading picture " + EngineHost.FindComponent<LoadingTextures>().sprite.spriteName);
@@ -62,6 +63,20 @@ public static class Program
 		foreach (UiScoreRow row in EngineHost.Find("TopGrid").GetComponentsInChildren<UiScoreRow>(false))
 			Say("top " + row.rankLable.text + " " + row.nameLable.text + " " + row.scoreLable.text);
 		EngineHost.Find("Leaderboard").SetActive(false);
+	}
+
+	static void ShowShop()
+	{
+		SIS.DBManager.SetFunds("coins", 2000);
+		foreach (string name in new[] { "WeaponsCategory", "fireblaster", "StoreBuy" }) EngineHost.Tap(EngineHost.Find(name));
+		EngineHost.Step(Frame);
+		EngineHost.Tap(EngineHost.Find("StoreEquip"));
+		Say("fireblaster bought (1,500): coins " + SIS.DBManager.GetFunds("coins") + ", weapon " + SIS.DBManager.GetAllSelected()["weapons"][0] + ", \"" + EngineHost.Find("ShopDescription").GetComponent<UILabel>().text + "\"");
+		EngineHost.Tap(SIS.ShopManager.GetIAPItem("small").buyButton);
+		EngineHost.Step(Frame);
+		Say("coin pack pressed: billing " + string.Join(", ", GoogleIAB.Calls) + ", cover " + EngineHost.Find("BlackCover").activeSelf);
+		EngineHost.Step(Frame);
+		Say("unpaid answer: cover " + EngineHost.Find("BlackCover").activeSelf + ", coins " + SIS.DBManager.GetFunds("coins"));
 	}
 
 	static void RunUntilLevel(int level, float limit)

@@ -6,8 +6,7 @@ public class RemoveAdButton : MonoBehaviour {
     public static event Buy OnBuy;
     void OnPress(bool isPressed) {
         if (isPressed) {
-            // The event is raised with no null check, so a press with no subscriber throws.
-            OnBuy();
+            if (OnBuy != null) OnBuy();
         }
     }
 }

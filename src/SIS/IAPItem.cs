@@ -701,15 +701,13 @@ public class IAPItem : MonoBehaviour
 	/// <summary>
 	/// For consumables the first press only starts CheckConnection and returns. When the check
 	/// answers "OK", the coroutine sets itemCheck and calls Purchase again, which then skips the
-	/// check and buys.
+	/// check and buys; later presses buy at once without a new check.
 	/// </summary>
 	public void Purchase (GameObject button)
 	{
 		if (type == IAPType.consumable && !itemCheck) {
-			// The coroutine cannot finish within this frame, so hasInternet still holds the result
-			// of an earlier check.
-			StartCoroutine (CheckConnection ());
 			if (!hasInternet) {
+				StartCoroutine (CheckConnection ());
 				return;
 			} else {
 				if (hasInternet) {
@@ -759,7 +757,7 @@ public class IAPItem : MonoBehaviour
 		if (buyTrigger) {
 			ConfirmPurchase (false);
 		}
-		// Cleared so that the next consumable press checks the connection again.
+		// Cleared so that the next consumable press goes through the connection test again.
 		itemCheck = false;
 	}
 
