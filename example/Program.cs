@@ -12,11 +12,14 @@ public static class Program
 	{
 		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-example-prefs.json");
 		PlayerPrefs.DeleteAll();
-		// A saved profile that has been through the tutorial (level 2's code is not in the game).
-		SIS.DBManager.SetPlayerData("tutorial", new SimpleJSON.JSONData(2));
 		GameServer server = new GameServer(Path.Combine(AppContext.BaseDirectory, "leaderboard.txt"));
 		Scenes.ServerAddress = WWW.Redirect = server.Start();
 		Scenes.Register();
+		// A saved profile that has been through the tutorial (level 2's code is not in the game):
+		// its first pass through level 3, with "tutorial" still 0, saved the mission lists.
+		EngineHost.LoadLevel(3);
+		EngineHost.Step(Frame);
+		SIS.DBManager.SetPlayerData("tutorial", new SimpleJSON.JSONData(2));
 		EngineHost.LevelLoaded += level => Say("level " + level + " loaded");
 		EngineHost.LoadLevel(0);
 		EngineHost.Step(Frame);
@@ -35,12 +38,30 @@ public static class Program
 		EngineHost.Tap(EngineHost.Find("PlayButton"));
 		Say("loading picture " + EngineHost.FindComponent<LoadingTextures>().sprite.spriteName);
 		RunUntilLevel(3, 5f);
-		EngineHost.Run(0.5f, Frame);
+		CharacterManager hero = EngineHost.FindComponent<CharacterManager>();
+		EngineHost.Run(2f, Frame);
+		Say("CharacterManager enabled " + hero.enabled + ", gun " + hero.gunSelection + ", suit " + hero.suitSelection + ", music " + SoundManager.Music);
+		Say("coins " + SIS.DBManager.GetFunds("coins") + ", best score " + hero.gameOver.OldScore + ", run score " + SIS.DBManager.GetPlayerData("score").AsInt);
+		for (int i = 1; i <= 3; i++)
+			Say("mission " + i + ": " + Text("Mission" + i, "Description") + ", " + Text("Mission" + i, "ToGo"));
 		Say("tap Pause");
 		EngineHost.Tap(EngineHost.Find("Pause"));
 		Say("timeScale " + Time.timeScale);
 		EngineHost.FindComponent<PauseButton>().ResumeGame();
 		Say("resumed, timeScale " + Time.timeScale);
+		SpawnerManager spawner = EngineHost.FindComponent<SpawnerManager>();
+		for (int second = 0; second < 20 && hero.bob.life > 0; second++)
+		{
+			EngineHost.Run(1f, Frame);
+			Say("wave " + spawner.waveCount + ", enemies " + EngineHost.Find("SpawnParent").transform.childCount + ", Bob's life " + hero.bob.life);
+		}
+		// Bob's death clip ends in GameOverDude: the extra life is offered; cancelling shows the results.
+		hero.GameOverDude();
+		EngineHost.Step(Frame);
+		Say("extra life for " + EngineHost.FindComponent<ExtraLifeManager>().ExtraLife_Price + " coins; tap CancelExtraLife");
+		EngineHost.Tap(EngineHost.Find("CancelExtraLife"));
+		EngineHost.Step(Frame);
+		Say("results shown " + EngineHost.Find("Results").activeSelf);
 		Say("tap Menu");
 		EngineHost.Tap(EngineHost.Find("Menu"));
 		RunUntilLevel(1, 1f);
@@ -77,6 +98,13 @@ public static class Program
 		Say("coin pack pressed: billing " + string.Join(", ", GoogleIAB.Calls) + ", cover " + EngineHost.Find("BlackCover").activeSelf);
 		EngineHost.Step(Frame);
 		Say("unpaid answer: cover " + EngineHost.Find("BlackCover").activeSelf + ", coins " + SIS.DBManager.GetFunds("coins"));
+	}
+
+	static string Text(string parent, string label)
+	{
+		foreach (UILabel l in EngineHost.Find(parent).GetComponentsInChildren<UILabel>(true))
+			if (l.name == label) return l.text;
+		return null;
 	}
 
 	static void RunUntilLevel(int level, float limit)

@@ -81,15 +81,5 @@ public static partial class Scenes
 	}
 
 	// Level 3: the run.
-	static void Run()
-	{
-		GameObject ui = Make("UI Root");
-		GameObject gameUI = Make("GameUI", ui);
-		PauseButton pause = Make("PauseButton", ui).AddComponent<PauseButton>();
-		pause.pauseButton = Button("Pause", gameUI);
-		pause.GameUI = new[] { gameUI };
-		GameObject results = Make("Results", ui);
-		Make("PlayButton", results).AddComponent<PlayButton>().button = Button("Replay", results);
-		Make("BackButton", results).AddComponent<BackButton>().button = Button("Menu", results);
-	}
+	static void Run() { RunScene(); }
 }

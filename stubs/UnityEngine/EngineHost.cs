@@ -297,7 +297,7 @@ namespace UnityEngine
 			{
 				if (go.destroyed || go.asset || !go.activeInHierarchy) continue;
 				foreach (Component c in go.components)
-					if (c is Collider2D col && col.enabled) colliders.Add(col);
+					if (c is Collider2D col && col.enabled && !Starting(go)) colliders.Add(col);
 			}
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
@@ -320,6 +320,15 @@ namespace UnityEngine
 			}
 			touching.Clear();
 			touching.UnionWith(now);
+		}
+
+		/// <summary>An object made during this frame joins the physics on the next one, after
+		/// its Start, as in Unity.</summary>
+		static bool Starting(GameObject go)
+		{
+			foreach (Component c in go.components)
+				if (c is MonoBehaviour mb && !mb.started && IsOn(mb)) return true;
+			return false;
 		}
 
 		static void Send(Collider2D self, Collider2D other, string message)

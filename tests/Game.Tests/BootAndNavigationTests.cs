@@ -58,16 +58,25 @@ public class BootAndNavigationTests : GameTest
 	public void J3_ReplayAndMenuCountTowardsTheRating()
 	{
 		Load(3);
+		ShowResults();
 		Tap("Replay");
 		EngineHost.Step(Frame);
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.Equal(1, Data("rateUs"));
 		EngineHost.Step(Frame);
+		ShowResults();
 		Tap("Menu");
 		EngineHost.Step(Frame);
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(2, Data("rateUs"));
 		NoErrors();
+	}
+
+	/// <summary>The results panel, as the game over shows it; its buttons join on its first frame.</summary>
+	static void ShowResults()
+	{
+		EngineHost.FindComponent<GameOverManager>().OnGameOver(0, 0, 0);
+		EngineHost.Step(Frame);
 	}
 
 	[Fact]
