@@ -58,6 +58,23 @@ public class RunStartTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void J7_TheRunAppliesTheSavedJoystickStyleOnceTheSticksShow()
+	{
+		SavedProfile();
+		InventorySaveLoad.Saving(InventorySaveLoad.Inventory.Joystick, 1);
+		Load(3);
+		Run(2f);
+		EasyJoystick move = Find("MovingJoystick").GetComponent<EasyJoystick>();
+		Assert.False(move.DynamicJoystick);
+		Find("Perks").SendMessage("Close");
+		Run(0.1f);
+		Assert.True(move.DynamicJoystick);
+		Assert.False(Find("RotationJoystick").GetComponent<EasyJoystick>().showTouch);
+		Assert.Equal("toutchpad(left)", Find("LeftJoyBG").GetComponent<UISprite>().spriteName);
+		NoErrors();
+	}
+
 	/// <summary>A profile that has been through the tutorial: its first pass through level 3,
 	/// with "tutorial" still 0, saved the mission lists.</summary>
 	void SavedProfile()
