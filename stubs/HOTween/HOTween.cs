@@ -1,6 +1,6 @@
 // Stand-in for HOTween (Holoville.HOTween): the game plays the tweens its scenes define only by
-// id. A scene builder declares each tween with Define(id); playing an id plays the tweens declared
-// with it and returns their count, as HOTween does (0 for an id no tween has). For each id played,
+// id. A scene builder declares each tween with Define(id); playing an id plays its tween and
+// returns the count played, as HOTween does (0 for an id no tween has). For each id played,
 // the stand-in keeps whether it was last played forward or backwards. Nothing moves.
 using System.Collections.Generic;
 
@@ -11,11 +11,11 @@ namespace Holoville.HOTween
 		static readonly Dictionary<string, int> tweens = new Dictionary<string, int>();
 		static readonly Dictionary<string, bool> forward = new Dictionary<string, bool>();
 
-		/// <summary>Declares one tween with this id, as a scene holds it.</summary>
+		/// <summary>Declares the tween with this id, as a scene holds it; a scene loaded again
+		/// declares the same tween.</summary>
 		public static void Define(string id)
 		{
-			tweens.TryGetValue(id, out int count);
-			tweens[id] = count + 1;
+			tweens[id] = 1;
 		}
 
 		/// <summary>Forgets every tween and direction.</summary>
