@@ -20,6 +20,8 @@ public static class Program
 		EngineHost.LoadLevel(3);
 		EngineHost.Step(Frame);
 		SIS.DBManager.SetPlayerData("tutorial", new SimpleJSON.JSONData(2));
+		// The Facebook log-in (a sign-in service) would save the player's profile.
+		InventorySaveLoad.SaveFB(InventorySaveLoad.Inventory.FBUser, new FacebookMeResult { id = "p8", first_name = "Hal", last_name = "Smith" });
 		EngineHost.LevelLoaded += level => Say("level " + level + " loaded");
 		EngineHost.LoadLevel(0);
 		EngineHost.Step(Frame);
@@ -62,6 +64,8 @@ public static class Program
 		EngineHost.Tap(EngineHost.Find("CancelExtraLife"));
 		EngineHost.Step(Frame);
 		Say("results shown " + EngineHost.Find("Results").activeSelf);
+		EngineHost.Run(0.2f, Frame);
+		lock (server.Messages) Say("score messages posted to the server: " + server.Messages.Count);
 		Say("tap Menu");
 		EngineHost.Tap(EngineHost.Find("Menu"));
 		RunUntilLevel(1, 1f);

@@ -1,8 +1,8 @@
 // Stand-in for the game's own web server: a small HTTP server on 127.0.0.1 (a free port) that the
 // example and the tests start. It answers the purchase connectivity check with "OK", keeps the
 // score messages posted to it (form field "msg"; it does not decrypt them) and answers them with
-// an empty reply, and serves the leaderboard: the text of a file the host gives it (lines of
-// tab-separated fields: id, -, name, -, score).
+// ScoreReply (empty unless the host sets one), and serves the leaderboard: the text of a file the
+// host gives it (lines of tab-separated fields: id, -, name, -, score).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +27,10 @@ public class GameServer
 	/// <summary>The score messages received, url-decoded, in order. Lock it to read while
 	/// requests may still come.</summary>
 	public readonly List<string> Messages = new List<string>();
+
+	/// <summary>The answer to each score message: "" (no new session key) unless the host sets
+	/// one, in the Crypt format (Crypt.RijnEnc with the client's current session key).</summary>
+	public string ScoreReply = "";
 
 	/// <summary>"http://127.0.0.1:PORT/" once started.</summary>
 	public string BaseAddress { get; private set; }
@@ -98,6 +102,7 @@ public class GameServer
 			string msg = HttpUtility.ParseQueryString(body)["msg"];
 			if (msg != null)
 				lock (Messages) Messages.Add(msg);
+			reply = ScoreReply ?? "";
 		}
 		else if (path == CheckPath)
 		{
