@@ -51,6 +51,17 @@ public static class Program
 		Say("timeScale " + Time.timeScale);
 		EngineHost.FindComponent<PauseButton>().ResumeGame();
 		Say("resumed, timeScale " + Time.timeScale);
+		// The perk screen's tween ends in Close, which shows the sticks.
+		EngineHost.Find("Perks").SendMessage("Close");
+		for (int i = 0; i < 30; i++)
+		{
+			EasyJoystick.Move("MovingJoystick", new Vector2(-1f, 0f));
+			EasyJoystick.Move("RotationJoystick", new Vector2(1f, 0f));
+			EngineHost.Step(Frame);
+		}
+		EasyJoystick.Release("MovingJoystick");
+		EasyJoystick.Release("RotationJoystick");
+		Say("flew and fired: Bob at x " + hero.transform.position.x.ToString("0.0") + ", fuel " + hero.bob.fuel.ToString("0.0") + ", shots " + EngineHost.Find("BulletParent").transform.childCount);
 		SpawnerManager spawner = EngineHost.FindComponent<SpawnerManager>();
 		for (int second = 0; second < 20 && hero.bob.life > 0; second++)
 		{

@@ -196,9 +196,10 @@ public class AchivementManagerCS: MonoBehaviour
 
         var undoneMissions = new List<AchievementProperties>();
 
-        // Repeats the random rolls until something is picked. Each pass, every eligible category
-        // in the group has a 25% chance. With all three First categories eligible, at least one
-        // roll succeeds in a pass with probability 1 - 0.75^3, about 0.58.
+        // Repeats the random rolls until something is picked or a fallback below ends the loop.
+        // Each pass, every eligible category in the group has a 25% chance. With all three First
+        // categories eligible, at least one roll succeeds in a pass with probability 1 - 0.75^3,
+        // about 0.58.
         while (undoneMissions.Count == 0)
         {
 
@@ -376,19 +377,22 @@ public class AchivementManagerCS: MonoBehaviour
 
             }
 
-            // Fallback used only when every First-group list is down to exactly one mission. It
-            // then returns the single enemy-total mission without marking it used or checking
-            // whether it is achieved.
-            if (missCat == CharacterManager.MissionCategoryChoice.First && UndoneTotalEnemyKills.Count == 1 && UndoneRockMissions.Count == 1 && UndoneWaveMissions.Count == 1)
+            // Fallback used once no First-group list can roll, each being down to one mission or
+            // none. It returns the single enemy-total mission, else the wave one, else the rock
+            // one, without marking it used or checking whether it is achieved; with none left it
+            // returns nothing.
+            if (missCat == CharacterManager.MissionCategoryChoice.First && UndoneTotalEnemyKills.Count <= 1 && UndoneRockMissions.Count <= 1 && UndoneWaveMissions.Count <= 1)
             {
-                undoneMissions.Add(UndoneTotalEnemyKills[0]);
+                undoneMissions.AddRange(UndoneTotalEnemyKills.Count == 1 ? UndoneTotalEnemyKills : UndoneWaveMissions.Count == 1 ? UndoneWaveMissions : UndoneRockMissions);
+                break;
             }
 
-            // Fallback for the Second group when the coin and score lists each hold exactly one
-            // mission. The coin mission is returned as is.
-            if (missCat == CharacterManager.MissionCategoryChoice.Second && UndoneCoinMissions.Count == 1 && UndoneScoreMissions.Count == 1)
+            // Fallback for the Second group once neither the coin nor the score list can roll. The
+            // single coin mission is returned as is, else the score one; with none left, nothing.
+            if (missCat == CharacterManager.MissionCategoryChoice.Second && UndoneCoinMissions.Count <= 1 && UndoneScoreMissions.Count <= 1)
             {
-                undoneMissions.Add(UndoneCoinMissions[0]);
+                undoneMissions.AddRange(UndoneCoinMissions.Count == 1 ? UndoneCoinMissions : UndoneScoreMissions);
+                break;
             }
 
         }

@@ -372,8 +372,9 @@ public class CharacterManager : MonoBehaviour
 
     /// <summary>
     /// A slot whose mission is achieved is replaced by the first undone mission of its category.
-    /// The third slot is always refreshed for the current gun. Progress counters restart every run
-    /// unless the mission counts in total.
+    /// The third slot is always refreshed for the current gun, and stays empty for a gun with no
+    /// open mission (the BFL has no list). Progress counters restart every run unless the mission
+    /// counts in total.
     /// </summary>
     void GetMissions()
     {
@@ -392,7 +393,7 @@ public class CharacterManager : MonoBehaviour
             }
 
             List<AchievementProperties> tmpList2 = new List<AchievementProperties>(AchivementManagerCS.achiveMan.GetSpecialMissions(gunSelection));
-            currMissions[2] = tmpList2[0];
+            currMissions = currMissions.Take(2).Concat(tmpList2).ToList();
         }
 		else
 		{
@@ -477,7 +478,7 @@ public class CharacterManager : MonoBehaviour
             }
         }
 
-        if (currMissions.Count >= 2 && !currMissions[2].achieved)
+        if (currMissions.Count > 2 && !currMissions[2].achieved)
         {
             if (currMissions[2].killsToAchieve > 0)
             {
@@ -543,7 +544,7 @@ public class CharacterManager : MonoBehaviour
             }
         }
 
-        if(currMissions.Count >= 2)
+        if(currMissions.Count > 2)
         {
             Mission_03_Sprite.spriteName = currMissions[2].missionTextureName;
             Mission_03_Description.text = currMissions[2].missionDiscription;
@@ -696,7 +697,7 @@ public class CharacterManager : MonoBehaviour
             }
         }
 
-        if (currMissions.Count >= 2)
+        if (currMissions.Count > 2)
         {
             if (currMissions[2].killsToAchieve > 0)
             {
@@ -769,7 +770,7 @@ public class CharacterManager : MonoBehaviour
             Mission_02_checked.SetActive(true);
             isAchieved_02 = true;
         }
-        if(currMissions[2].achieved && !isAchieved_03)
+        if(currMissions.Count > 2 && currMissions[2].achieved && !isAchieved_03)
         {
             OnMission(currMissions[2].missionTextureName, currMissions[2].missionDiscription, currMissions[2].coinReward, currMissions[2].diamondReward, currMissions[2].goldWeaponReward);
             Mission_03_checked.SetActive(true);
@@ -3708,7 +3709,7 @@ public class CharacterManager : MonoBehaviour
         else if(lastResort)
         {
             _LastResort.SetActive(true);
-            onLastResort();
+            if (onLastResort != null) onLastResort();
         }
         else if (!lastResort)
         {
@@ -3758,7 +3759,7 @@ public class CharacterManager : MonoBehaviour
         // Remembers the coin count at revive so that GameOverDude can report coins earned since
         // then.
         beforeExtra = bob.coins;
-        onExtraLifeGet();
+        if (onExtraLifeGet != null) onExtraLifeGet();
         StartCoroutine(BobBlink());
     }
 
