@@ -51,6 +51,10 @@ public static class Program
 		Say("timeScale " + Time.timeScale);
 		EngineHost.FindComponent<PauseButton>().ResumeGame();
 		Say("resumed, timeScale " + Time.timeScale);
+		SIS.DBManager.SetFunds("coins", 1000);
+		EngineHost.Tap(EngineHost.Find("Perk_shield"));
+		EngineHost.Tap(EngineHost.Find("Buy"));
+		Say("shield perk bought: coins " + SIS.DBManager.GetFunds("coins") + ", shield " + hero.bob.shield);
 		// The perk screen's tween ends in Close, which shows the sticks.
 		EngineHost.Find("Perks").SendMessage("Close");
 		for (int i = 0; i < 30; i++)
@@ -66,7 +70,7 @@ public static class Program
 		for (int second = 0; second < 20 && hero.bob.life > 0; second++)
 		{
 			EngineHost.Run(1f, Frame);
-			Say("wave " + spawner.waveCount + ", enemies " + EngineHost.Find("SpawnParent").transform.childCount + ", Bob's life " + hero.bob.life);
+			Say("wave " + spawner.waveCount + " \"" + spawner.wave.text + "\", enemies " + EngineHost.Find("SpawnParent").transform.childCount + ", kills " + hero.bob.kills + ", score " + hero.bob.score + ", Bob's life " + hero.bob.life);
 		}
 		// Bob's death clip ends in GameOverDude: the extra life is offered; cancelling shows the results.
 		hero.GameOverDude();

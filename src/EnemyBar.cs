@@ -1,10 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// The HUD's boss health bars, shared by the bosses: each boss (and each of the Zerganoid Queen's
-/// four tentacles) takes its bar and the bar's blink from here in Start, shows the bar, fills it
-/// with its remaining hits, turns the blink on below a quarter of its life, and hides the bar when
-/// it dies. JellyBarChild is the Jellypod bar's sprite, swapped when its shield breaks.
+/// The HUD's boss health bars, shared by the bosses: each boss takes its bar and the bar's blink
+/// from here in Start, shows the bar, fills it with its remaining hits, turns the blink on below a
+/// quarter of its life, and hides the bar when it dies. Each of the Zerganoid Queen's four tentacles
+/// fills and blinks its leg bar the same way; the leg bars sit in the queen's bar and show and hide
+/// with it. JellyBarChild is the Jellypod bar's sprite, swapped when its shield breaks.
 /// </summary>
 public class EnemyBar : MonoBehaviour
 {

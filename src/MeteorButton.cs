@@ -71,8 +71,7 @@ public class MeteorButton : MonoBehaviour {
 			WhiteFlash.SetActive(true);
 			SoundManager.PlaySFX("meteor_snoop");
 			StartCoroutine("FlashDisable");
-			// onMeteor is called without a null check, so a subscriber has to be present.
-			onMeteor();
+			if (onMeteor != null) onMeteor();
 		}
 	}
 

@@ -230,7 +230,7 @@ public class PerkBuy : MonoBehaviour {
         tmpBalance = DBManager.GetFunds("coins");
         // The stored balance is re-read so the charge uses current funds. If the total is too
         // high, nothing happens.
-        if (value <= tmpBalance)
+        if (!pressed && value <= tmpBalance)
         {
             
             tmpBalance -= value;

@@ -652,7 +652,7 @@ public class SpawnerManager : MonoBehaviour
 	}
 
 	void Video(){
-		DBManager.IncrementPlayerData ("video",1);
+		tmpVid = DBManager.IncrementPlayerData ("video",1);
 		DBManager.IncrementPlayerData ("end",1);
 		UnlockItems.unlockItems.ItemUnlocked (4);
 		UnlockItems.unlockItems.ItemUnlocked (25);

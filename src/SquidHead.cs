@@ -29,8 +29,8 @@ public class SquidHead : MonoBehaviour
     public bool inAttack = false;
     public delegate void OnBirth();
     /// <summary>
-    /// Static events with no null checks at the raise sites, so each one needs at least one
-    /// subscriber or raising it throws.
+    /// Static events with no null checks at the raise sites (but onDestroy's, which dying tentacles
+    /// leave), so each one needs at least one subscriber or raising it throws.
     /// </summary>
     public static event OnBirth onBirth;
     public delegate void OnBirthStop();
@@ -145,7 +145,7 @@ public class SquidHead : MonoBehaviour
                 // gone it is skipped.
                 if (Tents[0] != null || Tents[1] != null || Tents[2] != null || Tents[3] != null)
                 {
-                    onDestroy();
+                    if (onDestroy != null) onDestroy();
                 }
 
                 BossFx.SetActive(true);                
