@@ -183,7 +183,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material material = new Material();
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
 	}
 
 	public class SpriteRenderer : Renderer

@@ -91,8 +91,6 @@ namespace UnityEngine
 			EngineHost.Refresh(this);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		internal Component AddComponentInternal(Component c)
 		{
 			c.owner = this;
@@ -205,7 +203,6 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public bool CompareTag(string t) { return owner.tag == t; }
 		public void SendMessage(string methodName) { owner.SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 	}

@@ -36,14 +36,11 @@ namespace UnityEngine
 		public static readonly List<string> Logs = new List<string>();
 		/// <summary>The exceptions that messages threw and errors that were logged.</summary>
 		public static readonly List<string> Errors = new List<string>();
-		/// <summary>Whether logs are also written to the console.</summary>
-		public static bool Echo;
 
 		public static void Log(object message)
 		{
 			string text = message == null ? "Null" : message.ToString();
 			Logs.Add(text);
-			if (Echo) Console.WriteLine(text);
 		}
 
 		public static void LogError(object message)
@@ -146,29 +143,14 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 
 		public static void SetString(string key, string value) { values[key] = value; Save(); }
-		public static void SetInt(string key, int value) { values[key] = (long)value; Save(); }
-		public static void SetFloat(string key, float value) { values[key] = (double)value; Save(); }
 
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
 		{
 			return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		}
-
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue)
-		{
-			return values.TryGetValue(key, out object v) && v is long l ? (int)l : defaultValue;
-		}
-
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return values.TryGetValue(key, out object v) && v is double d ? (float)d : defaultValue;
 		}
 
 		public static void Save()
