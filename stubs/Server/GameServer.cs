@@ -18,8 +18,6 @@ public class GameServer
 	public const string CheckPath = "/bach/intercheck.php";
 	/// <summary>The path that serves the leaderboard file.</summary>
 	public const string LeaderboardPath = "/leaderboard";
-	/// <summary>A path for the score messages (any POST is taken as one).</summary>
-	public const string ScorePath = "/score";
 
 	/// <summary>The file served at LeaderboardPath; read on each request.</summary>
 	public string LeaderboardFile;
