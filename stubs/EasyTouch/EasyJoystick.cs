@@ -2,8 +2,9 @@
 // game subscribes to. No finger is read here: the host (example or test) moves and releases a
 // stick with Move/Release, which raise On_JoystickMoveStart (first move of a touch),
 // On_JoystickMove and On_JoystickTouchUp (with the last axis) as the stick would. An inactive or
-// disabled stick raises nothing. When controlledObject is set, each move also translates it by
-// axis * speed * deltaTime, as the stick's direct control does.
+// disabled stick raises nothing. inverseXAxis mirrors the x that the stick reports. When
+// controlledObject is set, each move also translates it by axis * speed * deltaTime, as the
+// stick's direct control does.
 using UnityEngine;
 
 public class MovingJoystick
@@ -28,6 +29,7 @@ public class EasyJoystick : MonoBehaviour
 	public static event JoystickHandler On_JoystickTouchUp;
 
 	public float deadZone = 20f;
+	public bool inverseXAxis;
 	public bool inverseYAxis;
 	public Vector2 speed = new Vector2(1f, 1f);
 	public bool DynamicJoystick;
@@ -80,7 +82,7 @@ public class EasyJoystick : MonoBehaviour
 	public bool Move(Vector2 axis)
 	{
 		if (!enabled || !gameObject.activeInHierarchy) return false;
-		JoystickAxis = new Vector2(Mathf.Clamp(axis.x, -1f, 1f), Mathf.Clamp(axis.y, -1f, 1f));
+		JoystickAxis = new Vector2(Mathf.Clamp(axis.x, -1f, 1f) * (inverseXAxis ? -1f : 1f), Mathf.Clamp(axis.y, -1f, 1f));
 		if (!IsHeld)
 		{
 			IsHeld = true;

@@ -56,7 +56,8 @@ public class PlayerTests : GameTest
 			foreach (GameObject shot in shots)
 			{
 				Bullets bullet = shot.GetComponent<Bullets>();
-				Assert.Equal(-gun.speed, bullet != null ? bullet.speed : shot.GetComponent<MissleScript>().speed);
+				Assert.Equal(gun.speed, bullet != null ? bullet.speed : shot.GetComponent<MissleScript>().speed);
+				Assert.True(shot.transform.position.x > hero.bulletPos.position.x, gun.id + " fires right");
 				Assert.True(Math.Abs((shot.transform.eulerAngles.z - hero.bulletPos.eulerAngles.z + 540f) % 360f - 180f) <= gun.spread + 0.01f, gun.id);
 			}
 			Drop(SpecialFuel());
@@ -66,10 +67,14 @@ public class PlayerTests : GameTest
 			Assert.True(Shots(gun.super).Count >= Math.Max(1, gun.superCount), gun.id);
 			if (gun.superCount > 0) Assert.Equal(100f - gun.superFuel, hero.bob.superFuel);
 		}
-		// The BFL's beam grows from the gun while the stick is held and costs no fuel.
+		// The BFL's beam grows from the gun towards the aim while the stick is held and costs no
+		// fuel; an alien behind the gun is not touched, one ahead is.
 		Fly("bfl");
-		Hold("RotationJoystick", 1f, 0f, 0.2f, false);
-		Assert.True(hero.Megabullet.activeSelf && hero.Megabullet.transform.localScale.x > 5f && hero.bob.fuel == 100f);
+		Alien behind = Drop(spawner.Enemies_04Alien[0], hero.transform.position - Vector3.right).GetComponent<Alien>();
+		Alien ahead = Drop(spawner.Enemies_04Alien[0], hero.transform.position + Vector3.right * 2f).GetComponent<Alien>();
+		Hold("RotationJoystick", 1f, 0f, 0.7f, false);
+		Assert.True(hero.Megabullet.activeSelf && hero.Megabullet.transform.localScale.x < -5f && hero.bob.fuel == 100f);
+		Assert.True(behind.GetHits() == 4 && ahead.GetHits() < 4);
 		Assert.Equal("SmallMegaBullet", hero.Megabullet.tag);
 		EasyJoystick.Release("RotationJoystick");
 		Drop(SpecialFuel());
@@ -299,10 +304,11 @@ public class PlayerTests : GameTest
 		if (release) EasyJoystick.Release(stick);
 	}
 
-	/// <summary>One shot to the right and the time its bullets take to come out.</summary>
+	/// <summary>One shot to the right (held two frames, as Bob aims with the previous frame's
+	/// angle) and the time its bullets take to come out.</summary>
 	static void Shoot()
 	{
-		Hold("RotationJoystick", 1f, 0f, Frame);
+		Hold("RotationJoystick", 1f, 0f, 2 * Frame);
 		Run(0.25f);
 	}
 
