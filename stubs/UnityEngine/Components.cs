@@ -138,11 +138,12 @@ namespace UnityEngine
 	}
 
 	/// <summary>Keeps the parameters, layer weights, speed and the last state played; plays no
-	/// clips (the host sends what a clip's animation events would call).</summary>
+	/// clips (the host sends what a clip's animation events would call). A copy made by
+	/// Instantiate has its own tables.</summary>
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
+		Dictionary<string, object> parameters = new Dictionary<string, object>();
+		Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		public float speed = 1f;
 		public string playing;
 
@@ -152,6 +153,14 @@ namespace UnityEngine
 		public float GetLayerWeight(int layerIndex) { return layerWeights.TryGetValue(layerIndex, out float w) ? w : 0f; }
 		public void Play(string stateName) { playing = stateName; }
 		public void StopPlayback() { playing = null; }
+
+		internal override object ShallowCopy()
+		{
+			Animator copy = (Animator)base.ShallowCopy();
+			copy.parameters = new Dictionary<string, object>(parameters);
+			copy.layerWeights = new Dictionary<int, float>(layerWeights);
+			return copy;
+		}
 	}
 
 	public class AudioClip : Object { }

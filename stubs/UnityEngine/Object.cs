@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		internal object ShallowCopy() { return MemberwiseClone(); }
+		internal virtual object ShallowCopy() { return MemberwiseClone(); }
 
 		/// <summary>Clones a GameObject (or the GameObject of a Component) with its components and
 		/// children. References inside the copied hierarchy point at the copies.</summary>

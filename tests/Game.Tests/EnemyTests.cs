@@ -106,6 +106,8 @@ public class EnemyTests : EnemyRunTest
 			Assert.Equal((hero.bob.score - score).ToString(), HUDText.Shown.Last().text);
 			Assert.True(e == null, kind.name);
 		}
+		// A new alien has its own Animator: the dead ones' "kill" is not on it.
+		Assert.False(Spawn(spawner.Enemies_04Alien[0], -2f, 2.3f).GetComponent<Alien>().anim.GetBool("kill"));
 		Assert.Equal(0, Count("nyantrail"));
 		Assert.Equal(kills, Data("enemykills"));
 		Assert.Equal(hero.bob.score, Data("score"));
