@@ -105,16 +105,10 @@ namespace UnityEngine
 
 		internal static void RequestLevel(int index) { pendingLevel = index; }
 
-		/// <summary>Runs frames of the given length until the given time has passed.</summary>
-		public static void Run(float seconds, float frame = 1f / 30f)
+		/// <summary>Awake/OnEnable for new objects, then Start for those not yet started: the engine
+		/// runs them before a frame's Update and before the touches it handles there.</summary>
+		static List<MonoBehaviour> StartPending()
 		{
-			for (float t = 0; t < seconds - 1e-4f; t += frame) Step(frame);
-		}
-
-		/// <summary>Runs one frame of the given length in seconds (scaled by Time.timeScale).</summary>
-		public static void Step(float seconds)
-		{
-			Time.Advance(seconds);
 			foreach (GameObject go in objects.ToArray()) Refresh(go);
 			List<MonoBehaviour> live = LiveBehaviours();
 			foreach (MonoBehaviour mb in live)
@@ -125,6 +119,20 @@ namespace UnityEngine
 					if (Call(mb, "Start", null) is IEnumerator routine) mb.StartCoroutine(routine);
 				}
 			}
+			return live;
+		}
+
+		/// <summary>Runs frames of the given length until the given time has passed.</summary>
+		public static void Run(float seconds, float frame = 1f / 30f)
+		{
+			for (float t = 0; t < seconds - 1e-4f; t += frame) Step(frame);
+		}
+
+		/// <summary>Runs one frame of the given length in seconds (scaled by Time.timeScale).</summary>
+		public static void Step(float seconds)
+		{
+			Time.Advance(seconds);
+			List<MonoBehaviour> live = StartPending();
 			Each(live, "FixedUpdate");
 			Each(live, "Update");
 			foreach (MonoBehaviour mb in live)
@@ -272,6 +280,7 @@ namespace UnityEngine
 		/// <summary>The first half of a tap: OnPress(true).</summary>
 		public static bool Press(GameObject go)
 		{
+			StartPending();
 			if (go == null || !go.activeInHierarchy) return false;
 			bool hasCollider = false, colliderOn = false;
 			foreach (Component c in go.components)
@@ -286,6 +295,7 @@ namespace UnityEngine
 		/// <summary>The second half of a tap: OnPress(false), then OnClick.</summary>
 		public static void Release(GameObject go)
 		{
+			StartPending();
 			go.SendMessage("OnPress", false);
 			if (go.activeInHierarchy) go.SendMessage("OnClick", null);
 		}

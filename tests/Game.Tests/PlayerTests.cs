@@ -179,6 +179,24 @@ public class PlayerTests : GameTest
 		NoErrors();
 	}
 
+	/// <summary>The rocks that the first revival split are started before the next tap reaches
+	/// them, as the engine starts objects before the frame's touches.</summary>
+	[Fact]
+	public void J27_ASecondPayTapMeetsTheRocksTheFirstRevivalSplitAsStarted()
+	{
+		DBManager.SetFunds("coins", 1200);
+		Fly();
+		Drop(spawner.Enemies_04Rocks[0], hero.transform.position + Vector3.right * 2f);
+		Hit();
+		hero.SendMessage("GameOverDude");
+		Run(Frame);
+		Tap("PayExtraLife");
+		Run(Frame);
+		Assert.True(Count("rock_small(Clone)") > 0);
+		Tap("PayExtraLife");
+		NoErrors();
+	}
+
 	[Fact]
 	public void J27_CancellingTheExtraLifeShowsTheResultsAndNoInternetRetriesOrCloses()
 	{
