@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -82,6 +83,9 @@ public class LeaderboardTests : GameTest, IDisposable
 		Tap("TopTab");
 		Assert.Equal(new[] { "1 Ann 98,000", "8 Hal 60,000 *", "10 Jon 40,000" },
 			new[] { Row("TopGrid", 1), Row("TopGrid", 8), Row("TopGrid", 10) });
+		// The grid lays the rows out in rank order, top down.
+		Assert.Equal(Enumerable.Range(1, 10).Select(i => i.ToString()),
+			Find("TopGrid").transform.Cast<Transform>().OrderByDescending(t => t.localPosition.y).Select(t => t.name));
 		Assert.Equal("tab_pressed", Find("TopTab").GetComponent<UISprite>().spriteName);
 		Assert.Equal("tab", Find("FriendsTab").GetComponent<UISprite>().spriteName);
 		Assert.Equal("World Ranking: #8", WorldRank());
