@@ -41,9 +41,10 @@ public static partial class Scenes
 		MenuEnemyUI enemy = Make("MenuEnemy", ui).AddComponent<MenuEnemyUI>();
 		enemy.menuEnemy = enemy.gameObject.AddComponent<UISprite>();
 		enemy.milky = Make("MilkyEnemy", enemy.gameObject);
-		enemy.mushroom = Make("MushroomEnemy", enemy.gameObject);
-		enemy.omega = Make("OmegaEnemy", enemy.gameObject);
-		enemy.frosty = Make("FrostyEnemy", enemy.gameObject);
+		// The scene shows the Milky Way's enemy; the others wait hidden for their galaxy.
+		enemy.mushroom = Hidden(Make("MushroomEnemy", enemy.gameObject));
+		enemy.omega = Hidden(Make("OmegaEnemy", enemy.gameObject));
+		enemy.frosty = Hidden(Make("FrostyEnemy", enemy.gameObject));
 
 		GalaxyManager manager = Make("GalaxyManager", map).AddComponent<GalaxyManager>();
 		manager.newBackground = Make("MenuBackground", ui).AddComponent<SpriteRenderer>();

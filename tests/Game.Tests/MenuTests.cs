@@ -49,6 +49,7 @@ public class MenuTests : GameTest
 		Load(1);
 		Assert.Equal(0, Level());
 		Assert.Equal("bg_milky", Find("MenuBackground").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal(new[] { "MilkyEnemy" }, new[] { "MilkyEnemy", "MushroomEnemy", "OmegaEnemy", "FrostyEnemy" }.Where(Shown));
 		Assert.False(EngineHost.Tap(Find("Galaxy0")));
 		NoErrors();
 	}
