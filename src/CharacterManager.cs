@@ -371,8 +371,8 @@ public class CharacterManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A slot whose mission is achieved is replaced by the first undone mission of its category.
-    /// The third slot is always refreshed for the current gun, and stays empty for a gun with no
+    /// A slot whose mission is achieved is replaced by the first undone mission of its category,
+    /// or stays done when its category has none left. The third slot is always refreshed for the current gun, and stays empty for a gun with no
     /// open mission (the BFL has no list). Progress counters restart every run unless the mission
     /// counts in total.
     /// </summary>
@@ -383,13 +383,15 @@ public class CharacterManager : MonoBehaviour
             if (currMissions[0].achieved)
             {
                 List<AchievementProperties> tmpList = new List<AchievementProperties>(AchivementManagerCS.achiveMan.GetUndoneMissions(MissionCategoryChoice.First));
-                currMissions[0] = tmpList[0];
+                if (tmpList.Count > 0) currMissions[0] = tmpList[0];
+                else { isAchieved_01 = true; Mission_01_checked.SetActive(true); }
             }
 
             if (currMissions[1].achieved)
             {
                 List<AchievementProperties> tmpList = new List<AchievementProperties>(AchivementManagerCS.achiveMan.GetUndoneMissions(MissionCategoryChoice.Second));
-                currMissions[1] = tmpList[0];
+                if (tmpList.Count > 0) currMissions[1] = tmpList[0];
+                else { isAchieved_02 = true; Mission_02_checked.SetActive(true); }
             }
 
             List<AchievementProperties> tmpList2 = new List<AchievementProperties>(AchivementManagerCS.achiveMan.GetSpecialMissions(gunSelection));

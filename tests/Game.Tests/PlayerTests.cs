@@ -283,6 +283,25 @@ public class PlayerTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void SlotsWhoseGroupsAreUsedUpStayDoneAndTheRunStarts()
+	{
+		Load(3);
+		SetData("tutorial", 2);
+		// Both groups' last missions are done and in the first two slots; their lists are empty.
+		AchievementProperties kills = Saved(MissionCat.EnemyTotal)[2], coins = Saved(MissionCat.Coins)[2];
+		kills.achieved = coins.achieved = true;
+		SaveMissionList(MissionCat.CurrentMissions, new List<AchievementProperties> { kills, coins, Saved(MissionCat.EnemyGunSpread)[0] });
+		foreach (MissionCat list in new[] { MissionCat.EnemyTotal, MissionCat.Waves, MissionCat.Rocks, MissionCat.Coins, MissionCat.Score })
+			SaveMissionList(list, new List<AchievementProperties>());
+		Fly();
+		Assert.True(hero.Mission_01_checked.activeSelf && hero.Mission_02_checked.activeSelf);
+		Assert.Equal("Kill 30 enemies with the spread gun", Slot(3).text);
+		Kill(30);
+		Assert.True(DBManager.GetFunds("coins") == 200 && DBManager.GetFunds("crystal") == 0, "only the gun's mission pays");
+		NoErrors();
+	}
+
 	// ---- Helpers ----
 
 	/// <summary>A saved profile's run (its first pass, with "tutorial" 0, saved the missions) with
