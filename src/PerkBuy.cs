@@ -132,17 +132,20 @@ public class PerkBuy : MonoBehaviour {
 
         if (_perkCategory == PerkButton.PerkCategory.Perk01)
         {
+            if (type_01 != null) { value -= value_01; spriteCollection[tmpPerk_01].spriteName = offSpriteNames[tmpPerk_01]; }
             tmpPerk_01 = id;
             type_01 = Type;
             value_01 = Value;
         }
         else if (_perkCategory == PerkButton.PerkCategory.Perk02) {
+            if (type_02 != null) { value -= value_02; spriteCollection[tmpPerk_02].spriteName = offSpriteNames[tmpPerk_02]; }
             tmpPerk_02 = id;
             type_02 = Type;
             value_02 = Value;
         }
         else if (_perkCategory == PerkButton.PerkCategory.Perk03)
         {
+            if (type_03 != null) { value -= value_03; spriteCollection[tmpPerk_03].spriteName = offSpriteNames[tmpPerk_03]; }
             tmpPerk_03 = id;
             type_03 = Type;
             value_03 = Value;

@@ -101,6 +101,19 @@ public class PerkAndHudTests : EnemyRunTest
 	}
 
 	[Fact]
+	public void PerkButtons_ASecondPickInASlotDropsTheFirst()
+	{
+		StartRun(700, false);
+		Tap("Perk_shield");
+		Tap("Perk_revenge");
+		Assert.Equal("400", Label("Perks", "PerkCoins"));
+		Assert.Equal("perk_shield_off", Find("Perk_shield").GetComponent<UISprite>().spriteName);
+		Tap("Buy");
+		Assert.True(DBManager.GetFunds("coins") == 400 && hero.bob.shield == 0 && hero.lastResort);
+		NoErrors();
+	}
+
+	[Fact]
 	public void J31_HudExtras()
 	{
 		StartRun();
