@@ -238,6 +238,7 @@ public class PerkBuy : MonoBehaviour {
             
             tmpBalance -= value;
             DBManager.SetFunds("coins", tmpBalance);
+            charMan.gameOver.TotalCoins = tmpBalance;
             // The total is reset, but the slot types are kept, so later toggles are counted from
             // 0.
             value = 0;

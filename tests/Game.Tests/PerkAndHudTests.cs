@@ -114,6 +114,21 @@ public class PerkAndHudTests : EnemyRunTest
 	}
 
 	[Fact]
+	public void PerkButtons_TheResultsTotalIsTheFundsLeftAfterThePerks()
+	{
+		StartRun(700, false);
+		Tap("Perk_meteor");
+		Tap("Buy");
+		Clip(Find("Perks"), "Close");
+		hero.SendMessage("GameOverDude");
+		Run(Frame);
+		Tap("CancelExtraLife");
+		Run(2.1f);
+		Assert.Equal("500", Label("Results", "TotalCoins"));
+		NoErrors();
+	}
+
+	[Fact]
 	public void J31_HudExtras()
 	{
 		StartRun();
