@@ -497,6 +497,7 @@ public class Ranking : MonoBehaviour
     /// </summary>
     private void GetFriends()
     {
+        fbFriends.Clear();
         Facebook.instance.getFriends((error, result) =>
         {
             if (error != null)

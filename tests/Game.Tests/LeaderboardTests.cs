@@ -93,6 +93,24 @@ public class LeaderboardTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void AfterAFailedDownloadTheReopenedBoardListsEachFriendOnce()
+	{
+		Server.LeaderboardFile = null;
+		SignIn();
+		Load(1);
+		Tap("LeaderboardButton");
+		Run(0.1f);
+		Assert.Equal("An error has occured", Find("LeaderboardInfo").GetComponent<UILabel>().text);
+		Find("Leaderboard").SetActive(false);
+		Server.LeaderboardFile = board;
+		Tap("LeaderboardButton");
+		Run(0.1f);
+		Assert.Equal(new[] { "8 Hal 60,000 *", "2 Benjamin 91,500", "11 Kimberly 31,000", null },
+			new[] { Row("FriendsGrid", 1), Row("FriendsGrid", 2), Row("FriendsGrid", 3), Row("FriendsGrid", 4) });
+		NoErrors();
+	}
+
+	[Fact]
 	public void J14_WithoutLogInTheErrorPanelAndChampionshipButtonsWork()
 	{
 		Load(1);
