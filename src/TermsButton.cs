@@ -15,11 +15,7 @@ public class TermsButton : MonoBehaviour {
     public static event OnLogIn onLogIn;
 
 
-    /// <summary>
-    /// Handlers are added on every enable and never removed, so each re-enable stacks another call
-    /// per click.
-    /// </summary>
-    void OnEnable() {
+    void Start() {
         UIEventListener.Get(termsButton).onClick += GotoWeb;
         UIEventListener.Get(okButton).onClick += CloseWin;
         UIEventListener.Get(Log_in).onClick += SignIn;

@@ -147,6 +147,18 @@ public class LeaderboardTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void TheChampionshipPanelShownAgainOpensItsAddressOnce()
+	{
+		Load(1);
+		Tap("TermsOk");
+		Find("ChampionshipPanel").SetActive(true);
+		Run(Frame);
+		Tap("TermsLink");
+		Assert.Single(Application.OpenedUrls);
+		NoErrors();
+	}
+
+	[Fact]
 	public void ServerUnreachable_BoardShowsAnErrorAndTheRankKeepsLoading()
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
