@@ -164,8 +164,7 @@ public class RivalScore : MonoBehaviour {
 			}
 		}
 		
-		// Index 0 never updates the label, so a first-place player keeps the previous text.
-		if(youPos > 0)
+		if(youPos < curPlayerList.size)
 		{
 			Leaderboard user = curPlayerList[youPos];
 			ranking.text = "World Ranking: #"+(youPos + 1);

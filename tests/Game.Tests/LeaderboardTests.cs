@@ -159,6 +159,14 @@ public class LeaderboardTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void AFirstPlacePlayerGetsWorldRankOne()
+	{
+		InventorySaveLoad.SaveFB(InventorySaveLoad.Inventory.FBUser, new FacebookMeResult { id = "p1", first_name = "Ann" });
+		Assert.Equal("World Ranking: #1", WorldRank());
+		NoErrors();
+	}
+
+	[Fact]
 	public void ServerUnreachable_BoardShowsAnErrorAndTheRankKeepsLoading()
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
