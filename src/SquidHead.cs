@@ -276,8 +276,6 @@ public class SquidHead : MonoBehaviour
     private void AttackMessageSender(int _attack)
     {
         Debug.Log(_attack);
-       // Cases 2 and 3 start no StopAllAttacks when their tentacles are gone, which ends the cycle
-       // unless ExternalCoroutineCall restarts it.
        switch(_attack)
        {
            case 0:
@@ -309,6 +307,8 @@ public class SquidHead : MonoBehaviour
                    SpecialIdle();
                    StartCoroutine(StopAllAttacks(3));
                }
+               else
+                   StartCoroutine(StopAllAttacks(3));
 
                tmpAttack = _attack;
                break;
@@ -345,6 +345,8 @@ public class SquidHead : MonoBehaviour
                        StartCoroutine(StopAllAttacks(3));
                    }
                }
+               else
+                   StartCoroutine(StopAllAttacks(3));
                tmpAttack = _attack;
                break;
 

@@ -104,6 +104,26 @@ public class WaveAndBossTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void TheZerganoidQueenKeepsAttackingOnceHerTentaclesAreGone()
+	{
+		StartRun(0);
+		spawner.waveCount = 9;
+		for (int i = 0; Enemies().Count == 0; i++) { Assert.True(i < 60, "no boss"); Run(0.5f); }
+		SquidHead head = Enemies()[0].GetComponentInChildren<SquidHead>();
+		// Her tentacles' death clips: wipe and birth have no tentacle left; she goes on sucking.
+		foreach (GameObject leg in head.Tents) leg.SendMessage("Death");
+		int sucks = 0;
+		for (float t = 0; t < 60f; t += Frame)
+		{
+			bool was = head.anim.GetBool("suck");
+			EngineHost.Step(Frame);
+			if (!was && head.anim.GetBool("suck")) sucks++;
+		}
+		Assert.True(sucks >= 2, "she stops attacking");
+		NoErrors();
+	}
+
 	/// <summary>A saved profile's run in the given galaxy, with the perk screen closed.</summary>
 	void StartRun(int galaxy)
 	{
