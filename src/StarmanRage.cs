@@ -219,8 +219,7 @@ public class StarmanRage : MonoBehaviour {
 			anim.SetLayerWeight(1, 1);
 			SoundManager.PlaySFX("Enemie_hit");
 			starMan.hits -= hit;
-			// Freeze slows to 0.25; OnFrozen later sets speed to 0.5, not back to the starting
-			// 0.7.
+			// Freeze slows to 0.25 until OnFrozen restores the starting 0.7.
 			starMan.speed = 0.25f;
 			StartCoroutine(BulletAnim());
 			// isFrozen keeps repeated freeze hits from stacking thaw timers; more hits only
@@ -295,7 +294,7 @@ public class StarmanRage : MonoBehaviour {
 		yield return new WaitForSeconds(1.4f);
 		isFrozen = false;
 		onFrozen.SetActive(false);
-		starMan.speed = 0.5f;
+		starMan.speed = 0.7f;
 	}
 	
 	void Points(){

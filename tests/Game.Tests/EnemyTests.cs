@@ -117,6 +117,18 @@ public class EnemyTests : EnemyRunTest
 	}
 
 	[Fact]
+	public void AThawedRageStarManComesBackAtTheSpeedItStartedWith()
+	{
+		StartRun();
+		StarmanRage star = Spawn(spawner.Enemies_05Starman[1], -2f, 2.3f).GetComponent<StarmanRage>();
+		Shoot(star.gameObject, Freeze);
+		Assert.Equal(0.25f, star.starMan.speed);
+		Run(1.5f);
+		Assert.Equal(0.7f, star.starMan.speed);
+		NoErrors();
+	}
+
+	[Fact]
 	public void J22_RocksSplitDropCoinsAndCountForRockMissions_IceRocksThrowShardsThatFreezeBob()
 	{
 		Load(3);
