@@ -372,9 +372,9 @@ public class CharacterManager : MonoBehaviour
 
     /// <summary>
     /// A slot whose mission is achieved is replaced by the first undone mission of its category,
-    /// or stays done when its category has none left. The third slot is always refreshed for the current gun, and stays empty for a gun with no
-    /// open mission (the BFL has no list). Progress counters restart every run unless the mission
-    /// counts in total.
+    /// or stays done when its category has none left. The third slot is always refreshed for the
+    /// current gun, and stays empty for a gun with no open mission (the BFL has no list). Progress
+    /// counters restart every run unless the mission counts in total.
     /// </summary>
     void GetMissions()
     {
