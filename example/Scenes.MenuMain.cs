@@ -102,9 +102,7 @@ public static partial class Scenes
 		tab.thisSwipe = Hidden(Make("PowerUpSwipe", shop));
 		tab.otherSwipe = Make("WeaponSwipe", shop);
 		tab.otherSwipe_02 = Hidden(Make("SuitSwipe", shop));
-		tab.thisItem = Hidden(Make("PowerUpTabItems", shop));
-		tab.otherItem = Make("WeaponTabItems", shop);
-		tab.otherItem_02 = Hidden(Make("SuitTabItems", shop));
+		// Its items are the shop's grids (MenuShop).
 	}
 
 	// J11: the coins/crystals exchange.

@@ -73,9 +73,11 @@ public static partial class Scenes
 		// from the catalog, whose manager wakes after the UI root.
 		ShopManager entries = Make("ShopManager").AddComponent<ShopManager>();
 		GameObject item = ShopEntry(), pack = ShopPackEntry();
-		entries.containers.Add(new ShopManager.Container { id = "weapons", prefab = item, parent = Make("WeaponsGrid", shop) });
-		entries.containers.Add(new ShopManager.Container { id = "Suits", prefab = item, parent = Make("SuitsGrid", shop) });
-		entries.containers.Add(new ShopManager.Container { id = "powerups", prefab = item, parent = Make("PowerUpsGrid", shop) });
+		// The grids are also what the shop panel's power-up tab (MenuMain) shows and hides.
+		PowerUpButton powerUpTab = ui.GetComponentInChildren<PowerUpButton>();
+		entries.containers.Add(new ShopManager.Container { id = "weapons", prefab = item, parent = powerUpTab.otherItem = Make("WeaponsGrid", shop) });
+		entries.containers.Add(new ShopManager.Container { id = "Suits", prefab = item, parent = powerUpTab.otherItem_02 = Make("SuitsGrid", shop) });
+		entries.containers.Add(new ShopManager.Container { id = "powerups", prefab = item, parent = powerUpTab.thisItem = Make("PowerUpsGrid", shop) });
 		entries.containers.Add(new ShopManager.Container { id = "packages", prefab = pack, parent = Make("PacksGrid", shop) });
 
 		Make("InventoryManage", shop).AddComponent<InventoryManage>().HighScore = ShopLabel("BestScore", shop);

@@ -96,8 +96,8 @@ public class MenuTests : GameTest
 		Assert.True(HOTween.PlayedForward("MoveMainMenu") && HOTween.PlayedForward("MoveShopMenu"));
 		Assert.Equal("storeopens", SoundManager.LastSound);
 		Tap("PowerUpTab");
-		Assert.True(Shown("PowerUpSwipe") && Shown("PowerUpTabItems"));
-		Assert.False(Shown("WeaponSwipe") || Shown("WeaponTabItems"));
+		Assert.True(Shown("PowerUpSwipe") && Shown("PowerUpsGrid"));
+		Assert.False(Shown("WeaponSwipe") || Shown("WeaponsGrid") || Shown("SuitsGrid"));
 		Assert.Equal("upgradesNOTActive", SpriteOf("WeaponTab"));
 		EngineHost.Press(Find("ShopBack"));
 		Assert.Equal("Back_btn(pressed)", SpriteOf("ShopBack"));
