@@ -105,12 +105,21 @@ public class WaveAndBossTests : GameTest
 	}
 
 	[Fact]
-	public void TheZerganoidQueenKeepsAttackingOnceHerTentaclesAreGone()
+	public void TheZerganoidQueen_AShotAtATentacleHitsItAloneAndSheAttacksOnWithoutTentacles()
 	{
 		StartRun(0);
 		spawner.waveCount = 9;
 		for (int i = 0; Enemies().Count == 0; i++) { Assert.True(i < 60, "no boss"); Run(0.5f); }
 		SquidHead head = Enemies()[0].GetComponentInChildren<SquidHead>();
+		// A shot at a tentacle hits that tentacle alone.
+		Run(12f);
+		GameObject shot = (GameObject)Object.Instantiate(hero.bullets[0]);
+		shot.SetActive(true);
+		EngineHost.Step(Frame);
+		shot.transform.position = head.Tents[0].transform.position;
+		Run(2 * Frame);
+		Assert.True(Find("SquidLeg01Bar").GetComponent<UIProgressBar>().value < 1f);
+		Assert.True(Find("SquidBar").GetComponent<UIProgressBar>().value == 1f && Find("SquidLeg02Bar").GetComponent<UIProgressBar>().value == 1f);
 		// Her tentacles' death clips: wipe and birth have no tentacle left; she goes on sucking.
 		foreach (GameObject leg in head.Tents) leg.SendMessage("Death");
 		int sucks = 0;
