@@ -3,6 +3,7 @@
 // as the host's clips would.
 using System.Collections.Generic;
 using System.Linq;
+using Holoville.HOTween;
 using UnityEngine;
 using Xunit;
 
@@ -216,6 +217,7 @@ public class WaveAndBossTests : GameTest
 		hero.transform.position = new Vector3(-2f, 0f, 0f);
 		HeadParticles explosion = boss.GetComponentsInChildren<HeadParticles>(true)[0];
 		Clip(body, "Points", "WhiteSheet");
+		Assert.True(HOTween.PlayedForward("WhiteSheet"));
 		EngineHost.Step(Frame);
 		Clip(explosion.gameObject, "WinCoins");
 		Clip(body, "FinishWave", "Death");
@@ -234,11 +236,12 @@ public class WaveAndBossTests : GameTest
 		Assert.True(portal.activeSelf);
 		hero.transform.position = Find("PortalManager").transform.position;
 		EngineHost.Step(Frame);
-		Assert.False(portal.activeSelf);
+		Assert.True(!portal.activeSelf && HOTween.PlayedForward("PortalBlack") && HOTween.PlayedForward("PortalBlack2"));
 		Assert.Equal((SpawnerManager.ActiveGalaxy)next, spawner.activeGalaxy);
 		Assert.Equal(next, InventorySaveLoad.LoadingInt(InventorySaveLoad.Inventory.Level));
 		Assert.Equal(Themes[next], SoundManager.Music);
 		spawner.waveCount = nextBossWave - 1;
 		Run(8.5f);
+		Assert.True(HOTween.PlayedBackwards("PortalBlack") && HOTween.PlayedBackwards("PortalWhite"));
 	}
 }
