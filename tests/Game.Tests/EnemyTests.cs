@@ -203,17 +203,21 @@ public class EnemyTests : EnemyRunTest
 		Clip(rex);
 		Assert.True(rex == null && Count("trexradar") == 0 && hero.bob.score == 250 && hero.bob.kills == 2);
 
-		GameObject puke = Spawn(spawner.Enemies_03Puke[0], 2f, 1.5f);
-		Clip(puke, "CreatEnemy", "Destroy");
+		// A portal facing left: its ball sets off from it that way, flies off the side and pays
+		// its point.
+		GameObject puke = Spawn(spawner.Enemies_03Puke[0], -2f, 1.5f);
+		puke.transform.eulerAngles = new Vector3(0f, 0f, 180f);
+		Clip(puke, "CreatEnemy");
+		Clip(puke, "Destroy");
 		GameObject pukeBall = EngineHost.Find("pukeball(Clone)");
+		Assert.True(pukeBall.transform.position.x < -2f);
 		Run(2.5f);
-		// It flew off the side and pays its point.
 		Assert.True(pukeBall == null && hero.bob.score == 251);
 
 		JellyBossProperties jelly = spawner.Boss[1].GetComponent<JellyBossProperties>();
 		GameObject spike = Spawn(jelly.Spike, 1f, 2f);
 		Run(0.2f);
-		Assert.True(spike.transform.position.y > 2.2f);
+		Assert.True(spike.transform.position.y < 1.8f, "it falls");
 		Shoot(spike);
 		Assert.True(spike == null);
 		foreach (GameObject point in jelly.smallEnemies)
