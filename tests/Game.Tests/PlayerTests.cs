@@ -279,7 +279,7 @@ public class PlayerTests : GameTest
 		foreach (MissionCat list in new[] { MissionCat.Waves, MissionCat.Rocks, MissionCat.Score })
 			SaveMissionList(list, Saved(list).Skip(2).ToList());
 		Assert.True(Task.Run(() => Fly()).Wait(TimeSpan.FromSeconds(20)), "the run never starts");
-		Assert.True(Slot(1).text == "Reach wave 20 in total" && Slot(2).text == "Score 15000 points in total");
+		Assert.True(Slot(1).text == "Reach wave 20" && Slot(2).text == "Score 15000 points");
 		NoErrors();
 	}
 
