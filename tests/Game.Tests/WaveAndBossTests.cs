@@ -134,6 +134,26 @@ public class WaveAndBossTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void ThePortalLetsBobThroughOnlyOnceTheDyingBossIsGone()
+	{
+		StartRun(0);
+		spawner.waveCount = 9;
+		for (int i = 0; Enemies().Count == 0; i++) { Assert.True(i < 60, "no boss"); Run(0.5f); }
+		GameObject boss = Enemies()[0];
+		SquidHead head = boss.GetComponentInChildren<SquidHead>();
+		// Bob waits on the portal's spot while the queen's death clip plays.
+		hero.transform.position = Find("PortalManager").transform.position;
+		Clip(head.gameObject, "FinishWave");
+		Run(2 * Frame);
+		Assert.True(Find("Portal_1").activeSelf);
+		Clip(head.gameObject, "Death");
+		Clip(boss.GetComponentsInChildren<HeadParticles>(true)[0].gameObject, "Destroy");
+		Run(2 * Frame);
+		Assert.True(!Find("Portal_1").activeSelf && SoundManager.Music == "MushroomTheme");
+		NoErrors();
+	}
+
 	/// <summary>A saved profile's run in the given galaxy, with the perk screen closed.</summary>
 	void StartRun(int galaxy)
 	{
