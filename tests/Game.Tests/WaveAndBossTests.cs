@@ -108,10 +108,7 @@ public class WaveAndBossTests : GameTest
 	[Fact]
 	public void TheZerganoidQueen_AShotAtATentacleHitsItAloneAndSheAttacksOnWithoutTentacles()
 	{
-		StartRun(0);
-		spawner.waveCount = 9;
-		for (int i = 0; Enemies().Count == 0; i++) { Assert.True(i < 60, "no boss"); Run(0.5f); }
-		SquidHead head = Enemies()[0].GetComponentInChildren<SquidHead>();
+		SquidHead head = ZerganoidQueen().GetComponentInChildren<SquidHead>();
 		// A shot at a tentacle hits that tentacle alone.
 		Run(12f);
 		GameObject shot = (GameObject)Object.Instantiate(hero.bullets[0]);
@@ -137,10 +134,7 @@ public class WaveAndBossTests : GameTest
 	[Fact]
 	public void ThePortalLetsBobThroughOnlyOnceTheDyingBossIsGone()
 	{
-		StartRun(0);
-		spawner.waveCount = 9;
-		for (int i = 0; Enemies().Count == 0; i++) { Assert.True(i < 60, "no boss"); Run(0.5f); }
-		GameObject boss = Enemies()[0];
+		GameObject boss = ZerganoidQueen();
 		SquidHead head = boss.GetComponentInChildren<SquidHead>();
 		// Bob waits on the portal's spot while the queen's death clip plays.
 		hero.transform.position = Find("PortalManager").transform.position;
@@ -152,6 +146,15 @@ public class WaveAndBossTests : GameTest
 		Run(2 * Frame);
 		Assert.True(!Find("Portal_1").activeSelf && SoundManager.Music == "MushroomTheme");
 		NoErrors();
+	}
+
+	/// <summary>The first galaxy's run at wave 9, until its boss comes.</summary>
+	GameObject ZerganoidQueen()
+	{
+		StartRun(0);
+		spawner.waveCount = 9;
+		for (int i = 0; Enemies().Count == 0; i++) { Assert.True(i < 60, "no boss"); Run(0.5f); }
+		return Enemies()[0];
 	}
 
 	/// <summary>A saved profile's run in the given galaxy, with the perk screen closed.</summary>
