@@ -267,13 +267,8 @@ public class PlayerTests : GameTest
 	[Fact]
 	public void GroupsDownToTheirLastMissionsStillHandOneOut()
 	{
-		Load(3);
-		SetData("tutorial", 2);
-		// The kill and coin missions are done, waves, rocks and score down to their last; the
-		// first two slots' missions are achieved.
-		AchievementProperties kills = Saved(MissionCat.EnemyTotal)[2], coins = Saved(MissionCat.Coins)[2];
-		kills.achieved = coins.achieved = true;
-		SaveMissionList(MissionCat.CurrentMissions, new List<AchievementProperties> { kills, coins, Saved(MissionCat.EnemyGunSpread)[0] });
+		// The kill and coin missions are done, waves, rocks and score down to their last.
+		DoneLastMissionsInTheFirstSlots();
 		SaveMissionList(MissionCat.EnemyTotal, new List<AchievementProperties>());
 		SaveMissionList(MissionCat.Coins, new List<AchievementProperties>());
 		foreach (MissionCat list in new[] { MissionCat.Waves, MissionCat.Rocks, MissionCat.Score })
@@ -286,12 +281,8 @@ public class PlayerTests : GameTest
 	[Fact]
 	public void SlotsWhoseGroupsAreUsedUpStayDoneAndTheRunStarts()
 	{
-		Load(3);
-		SetData("tutorial", 2);
-		// Both groups' last missions are done and in the first two slots; their lists are empty.
-		AchievementProperties kills = Saved(MissionCat.EnemyTotal)[2], coins = Saved(MissionCat.Coins)[2];
-		kills.achieved = coins.achieved = true;
-		SaveMissionList(MissionCat.CurrentMissions, new List<AchievementProperties> { kills, coins, Saved(MissionCat.EnemyGunSpread)[0] });
+		// Both groups' lists are empty.
+		DoneLastMissionsInTheFirstSlots();
 		foreach (MissionCat list in new[] { MissionCat.EnemyTotal, MissionCat.Waves, MissionCat.Rocks, MissionCat.Coins, MissionCat.Score })
 			SaveMissionList(list, new List<AchievementProperties>());
 		Fly();
@@ -329,6 +320,17 @@ public class PlayerTests : GameTest
 		Run(2f);
 		Find("Perks").SendMessage("Close");
 		hero = EngineHost.FindComponent<CharacterManager>();
+	}
+
+	/// <summary>A saved profile whose first two slots hold the kill and coin groups' last
+	/// missions, achieved, and the third the spread gun's first.</summary>
+	void DoneLastMissionsInTheFirstSlots()
+	{
+		Load(3);
+		SetData("tutorial", 2);
+		AchievementProperties kills = Saved(MissionCat.EnemyTotal)[2], coins = Saved(MissionCat.Coins)[2];
+		kills.achieved = coins.achieved = true;
+		SaveMissionList(MissionCat.CurrentMissions, new List<AchievementProperties> { kills, coins, Saved(MissionCat.EnemyGunSpread)[0] });
 	}
 
 	static void Hold(string stick, float x, float y, float seconds, bool release = true)
