@@ -439,6 +439,7 @@ public class PerkBuy : MonoBehaviour {
 
     void FundsCheck(int funds) {
         StartCoroutine("CountTo", funds);
+        charMan.gameOver.TotalCoins = funds;
         DoneBuy.SetActive(true);
     }
     

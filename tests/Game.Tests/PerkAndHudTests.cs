@@ -119,13 +119,27 @@ public class PerkAndHudTests : EnemyRunTest
 		StartRun(700, false);
 		Tap("Perk_meteor");
 		Tap("Buy");
+		Assert.Equal("500", ResultsTotalAfterDeath());
+		NoErrors();
+	}
+
+	[Fact]
+	public void PerkButtons_TheResultsTotalTakesInLukesGift()
+	{
+		StartRun(100, false);
+		Run(14f);
+		Assert.Equal("700", ResultsTotalAfterDeath());
+		NoErrors();
+	}
+
+	string ResultsTotalAfterDeath()
+	{
 		Clip(Find("Perks"), "Close");
 		hero.SendMessage("GameOverDude");
 		Run(Frame);
 		Tap("CancelExtraLife");
 		Run(2.1f);
-		Assert.Equal("500", Label("Results", "TotalCoins"));
-		NoErrors();
+		return Label("Results", "TotalCoins");
 	}
 
 	[Fact]
