@@ -377,21 +377,21 @@ public class AchivementManagerCS: MonoBehaviour
 
             }
 
-            // Fallback used once no First-group list can roll, each being down to one mission or
-            // none. It returns the single enemy-total mission, else the wave one, else the rock
-            // one, without marking it used or checking whether it is achieved; with none left it
-            // returns nothing.
-            if (missCat == CharacterManager.MissionCategoryChoice.First && UndoneTotalEnemyKills.Count <= 1 && UndoneRockMissions.Count <= 1 && UndoneWaveMissions.Count <= 1)
+            // Fallback used once no First-group list can roll: each is down to one mission or none,
+            // or has nothing left to hand out. It returns the single enemy-total mission, else the
+            // wave one, else the rock one, without marking it used or checking whether it is
+            // achieved; with none left it returns nothing.
+            if (missCat == CharacterManager.MissionCategoryChoice.First && undoneMissions.Count == 0 && !CanRoll(UndoneTotalEnemyKills, hasEnemyTotal) && !CanRoll(UndoneRockMissions, hasRockMission) && !CanRoll(UndoneWaveMissions, hasWaveMission))
             {
-                undoneMissions.AddRange(UndoneTotalEnemyKills.Count == 1 ? UndoneTotalEnemyKills : UndoneWaveMissions.Count == 1 ? UndoneWaveMissions : UndoneRockMissions);
+                undoneMissions.AddRange(UndoneTotalEnemyKills.Count == 1 ? UndoneTotalEnemyKills : UndoneWaveMissions.Count == 1 ? UndoneWaveMissions : UndoneRockMissions.Count == 1 ? UndoneRockMissions : new List<AchievementProperties>());
                 break;
             }
 
             // Fallback for the Second group once neither the coin nor the score list can roll. The
             // single coin mission is returned as is, else the score one; with none left, nothing.
-            if (missCat == CharacterManager.MissionCategoryChoice.Second && UndoneCoinMissions.Count <= 1 && UndoneScoreMissions.Count <= 1)
+            if (missCat == CharacterManager.MissionCategoryChoice.Second && undoneMissions.Count == 0 && !CanRoll(UndoneCoinMissions, hasCoinMission) && !CanRoll(UndoneScoreMissions, hasScoreMission))
             {
-                undoneMissions.AddRange(UndoneCoinMissions.Count == 1 ? UndoneCoinMissions : UndoneScoreMissions);
+                undoneMissions.AddRange(UndoneCoinMissions.Count == 1 ? UndoneCoinMissions : UndoneScoreMissions.Count == 1 ? UndoneScoreMissions : new List<AchievementProperties>());
                 break;
             }
 
@@ -402,6 +402,15 @@ public class AchivementManagerCS: MonoBehaviour
 
         return undoneMissions;
 
+    }
+
+    /// <summary>
+    /// Whether a roll on the list can still hand out a mission: it holds more than one, one of
+    /// them neither achieved nor used, and its category has handed none out yet.
+    /// </summary>
+    static bool CanRoll(List<AchievementProperties> list, bool handedOut)
+    {
+        return list.Count > 1 && !handedOut && list.Exists(m => !m.achieved && !m.used);
     }
 
     /// <summary>
@@ -954,6 +963,16 @@ public class AchivementManagerCS: MonoBehaviour
                         checkList[checkInt].achieved = true;
                         UndoneEnemyRainbowKills.RemoveAll(n => n.counter == checkList[checkInt].counter);
                         InventorySaveLoad.SaveMissionList(InventorySaveLoad.MissionCat.EnemyGunRainbow, UndoneEnemyRainbowKills);
+
+
+                    }
+
+                    if (_gun == CharacterManager.GunSelection.Lawn)
+                    {
+
+                        checkList[checkInt].achieved = true;
+                        UndoneEnemyLawnKills.RemoveAll(n => n.counter == checkList[checkInt].counter);
+                        InventorySaveLoad.SaveMissionList(InventorySaveLoad.MissionCat.EnemyGunLawn, UndoneEnemyLawnKills);
 
 
                     }

@@ -121,6 +121,10 @@ public class CameraManager : MonoBehaviour {
                 clooneyPos = helpCam.WorldToScreenPoint(Clooney.transform.position);
             }
 
+            // A bottom corner sends Bob one unit in from the other side, or just past that side's
+            // corner zone where the zone is wider, so that the zone does not send him back.
+            float cornerInset = Mathf.Max(1, (cameraEndZone.x - cameraBeginZone.x) / 8 + 0.1f);
+
             //Bob is left
             if (bobsPos.x < -15)
             {
@@ -128,11 +132,11 @@ public class CameraManager : MonoBehaviour {
             }
             else if (bobsPos.y < Screen.height / 5 && bobsPos.x >  Screen.width - (Screen.width / 8))
             {
-                Bob.transform.localPosition = new Vector3(cameraBeginZone.x + 1, Bob.transform.position.y, 0);
+                Bob.transform.localPosition = new Vector3(cameraBeginZone.x + cornerInset, Bob.transform.position.y, 0);
             }
             else if (bobsPos.y < Screen.height / 5 && bobsPos.x < (Screen.width / 8))
             {
-                Bob.transform.localPosition = new Vector3(cameraEndZone.x -1, Bob.transform.position.y, 0);
+                Bob.transform.localPosition = new Vector3(cameraEndZone.x - cornerInset, Bob.transform.position.y, 0);
             }
 
             //<----Bob is right

@@ -402,6 +402,9 @@ public class CharacterManager : MonoBehaviour
 			List<AchievementProperties> m1 = new List<AchievementProperties>(AchivementManagerCS.achiveMan.GetUndoneMissions(MissionCategoryChoice.First));
 			List<AchievementProperties> m2 = new List<AchievementProperties>(AchivementManagerCS.achiveMan.GetUndoneMissions(MissionCategoryChoice.Second));
 			List<AchievementProperties> m3 = new List<AchievementProperties>(AchivementManagerCS.achiveMan.GetSpecialMissions(gunSelection));
+			// A group with nothing left keeps its slot, done, so each mission stays in its own slot.
+			if (m1.Count == 0) { m1.Add(new AchievementProperties { achieved = true }); isAchieved_01 = true; Mission_01_checked.SetActive(true); }
+			if (m2.Count == 0) { m2.Add(new AchievementProperties { achieved = true }); isAchieved_02 = true; Mission_02_checked.SetActive(true); }
 
 			currMissions = m1.Concat(m2).Concat(m3).ToList();
 		}
@@ -418,7 +421,7 @@ public class CharacterManager : MonoBehaviour
             }
         }
 
-        if (currMissions.Count >= 0 && !currMissions[0].achieved)
+        if (currMissions.Count > 0 && !currMissions[0].achieved)
         {
             if (currMissions[0].killsToAchieve > 0)
             {
@@ -449,7 +452,7 @@ public class CharacterManager : MonoBehaviour
             }
         }
 
-        if (currMissions.Count >= 1 && !currMissions[1].achieved)
+        if (currMissions.Count > 1 && !currMissions[1].achieved)
         {
             if (currMissions[1].killsToAchieve > 0)
             {
@@ -514,7 +517,7 @@ public class CharacterManager : MonoBehaviour
         // Saved now so the replacements persist even if the run ends early.
         InventorySaveLoad.SaveMissionList(InventorySaveLoad.MissionCat.CurrentMissions, currMissions);
 
-        if(currMissions.Count >= 0)
+        if(currMissions.Count > 0)
         {
             Mission_01_Sprite.spriteName = currMissions[0].missionTextureName;
             Mission_01_Description.text = currMissions[0].missionDiscription;
@@ -530,7 +533,7 @@ public class CharacterManager : MonoBehaviour
             }
         }
         
-        if(currMissions.Count >= 1)
+        if(currMissions.Count > 1)
         {
             Mission_02_Sprite.spriteName = currMissions[1].missionTextureName;
             Mission_02_Description.text = currMissions[1].missionDiscription;
@@ -581,7 +584,7 @@ public class CharacterManager : MonoBehaviour
         curCoins = 0;
         BossType = null;
 
-        if (currMissions.Count >= 0)
+        if (currMissions.Count > 0)
         {
             if (currMissions[0].killsToAchieve > 0)
             {
@@ -640,7 +643,7 @@ public class CharacterManager : MonoBehaviour
             }
         }
 
-        if (currMissions.Count >= 1)
+        if (currMissions.Count > 1)
         {
             if (currMissions[1].killsToAchieve > 0)
             {
@@ -760,13 +763,13 @@ public class CharacterManager : MonoBehaviour
 
         // The isAchieved flags make sure each mission's reward and banner are given only once per
         // run.
-        if(currMissions[0].achieved && !isAchieved_01)
+        if(currMissions.Count > 0 && currMissions[0].achieved && !isAchieved_01)
         {
             OnMission(currMissions[0].missionTextureName, currMissions[0].missionDiscription, currMissions[0].coinReward, currMissions[0].diamondReward, currMissions[0].goldWeaponReward);
             Mission_01_checked.SetActive(true);
             isAchieved_01 = true;
         }
-        if(currMissions[1].achieved && !isAchieved_02)
+        if(currMissions.Count > 1 && currMissions[1].achieved && !isAchieved_02)
         {
             OnMission(currMissions[1].missionTextureName, currMissions[1].missionDiscription, currMissions[1].coinReward, currMissions[1].diamondReward, currMissions[1].goldWeaponReward);
             Mission_02_checked.SetActive(true);
@@ -3926,7 +3929,7 @@ public class CharacterManager : MonoBehaviour
 
     void HandleOn_JoystickMove(MovingJoystick move)
     {
-        if (fxEnable == false || dead == false)
+        if (fxEnable == false && dead == false)
         {
             if (move.joystick.name == "RotationJoystick")
             {

@@ -36,6 +36,25 @@ public class PlayerTests : GameTest
 		NoErrors();
 	}
 
+	/// <summary>On a 20:9 screen the bottom corners' zones are wider than the unit Bob is put in
+	/// by, yet he stays where a corner sends him.</summary>
+	[Fact]
+	public void OnAWideScreenBobInABottomCornerGoesOnceToTheOtherSide()
+	{
+		int width = Screen.width;
+		Screen.width = 1600;
+		try
+		{
+			Fly();
+			hero.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(1580f, 50f, 10f));
+			Run(Frame);
+			Vector3 sent = hero.transform.position;
+			Run(Frame);
+			Assert.True(sent == hero.transform.position && sent.x < 0f);
+		}
+		finally { Screen.width = width; }
+	}
+
 	[Fact]
 	public void J19_TheRightStickFiresEachGunAndSpecialFuelItsSuperShots()
 	{
@@ -169,6 +188,9 @@ public class PlayerTests : GameTest
 		Hit();
 		hero.SendMessage("GameOverDude");
 		Assert.True(Find("LastResort").activeSelf);
+		Vector3 facing = hero.transform.eulerAngles;
+		Hold("RotationJoystick", -1f, 1f, 2 * Frame);
+		Assert.True(facing == hero.transform.eulerAngles, "the aim stick no longer turns Bob once dead");
 		Run(2.1f);
 		Assert.False(Find("LastResort").activeSelf);
 		Find("UltimateExplosion(Clone)").SendMessage("ShowGameOver");
@@ -290,6 +312,33 @@ public class PlayerTests : GameTest
 		Assert.Equal("Kill 30 enemies with the spread gun", Slot(3).text);
 		Kill(30);
 		Assert.True(DBManager.GetFunds("coins") == 200 && DBManager.GetFunds("crystal") == 0, "only the gun's mission pays");
+		NoErrors();
+	}
+
+	[Fact]
+	public void AFreshSlotListWhoseFirstGroupHandedAllOutKeepsEachMissionInItsSlot()
+	{
+		Load(3);
+		SetData("tutorial", 2);
+		foreach (MissionCat list in new[] { MissionCat.EnemyTotal, MissionCat.Waves, MissionCat.Rocks })
+			SaveMissionList(list, Saved(list).Select(m => { m.used = true; return m; }).ToList());
+		Assert.True(Task.Run(() => Fly()).Wait(TimeSpan.FromSeconds(20)), "the run never starts");
+		Assert.True(hero.Mission_01_checked.activeSelf);
+		Assert.Contains(Slot(2).text, new[] { "Score 1000 points", "Collect 100 coins" });
+		Assert.Equal("Kill 30 enemies with the spread gun", Slot(3).text);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ALawnBossMissionIsDoneByBeatingTheBossWithTheLawnGun()
+	{
+		Load(3);
+		SetData("tutorial", 2);
+		SaveMissionList(MissionCat.EnemyGunLawn, new List<AchievementProperties> { new AchievementProperties {
+			counter = 5, missionType = "BossGun", bossType = "frosty", weaponType = "Lawn", missionDiscription = "Beat the Frosty King with the lawn gun" } });
+		Fly("lawn");
+		hero.Missions(null, 0, 0, 0, 0, "frosty");
+		Assert.True(hero.Mission_03_checked.activeSelf && Saved(MissionCat.EnemyGunLawn).Count == 0);
 		NoErrors();
 	}
 
