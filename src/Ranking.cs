@@ -104,7 +104,7 @@ public class Ranking : MonoBehaviour
             if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork || Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
             {
                 // The flag stops a second download from starting while one is still in flight. It
-                // is cleared at the end of DownloadData.
+                // is cleared at the end of DownloadData, or in OnDisable if that is never reached.
                 if (!isDownloading)
                 {
                     isDownloading = true;
@@ -129,6 +129,15 @@ public class Ranking : MonoBehaviour
         {
             Show(buttonA.gameObject);
         }
+    }
+
+    /// <summary>
+    /// Deactivating the menu stops DownloadData before it clears the flag, so it is cleared here and
+    /// the next OnEnable downloads again.
+    /// </summary>
+    void OnDisable()
+    {
+        isDownloading = false;
     }
 
     /// <summary>
@@ -271,7 +280,7 @@ public class Ranking : MonoBehaviour
                 mGridTop.Reposition();
                 info.enabled = false;
             }
-            else if (fbFriends.size == 0)
+            else
             {
                 info.text = "Currently no friends high scores";
                 info.enabled = true;

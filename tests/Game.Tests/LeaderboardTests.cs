@@ -111,6 +111,20 @@ public class LeaderboardTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void ABoardClosedWhileLoadingLoadsWhenReopened()
+	{
+		SignIn();
+		Load(1);
+		Tap("LeaderboardButton");
+		Find("Leaderboard").SetActive(false);
+		Run(0.1f);
+		Tap("LeaderboardButton");
+		Run(0.1f);
+		Assert.Equal("8 Hal 60,000 *", Row("FriendsGrid", 1));
+		NoErrors();
+	}
+
+	[Fact]
 	public void J14_WithoutLogInTheErrorPanelAndChampionshipButtonsWork()
 	{
 		Load(1);
