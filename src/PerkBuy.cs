@@ -159,16 +159,20 @@ public class PerkBuy : MonoBehaviour {
 
     public void DiselectPerk(int Value , PerkButton.PerkCategory _perkCategory) {
 
+        // A slot with no paid selection (a free perk's button turned off) has no cost to take.
         if (_perkCategory == PerkButton.PerkCategory.Perk01)
         {
+            if (type_01 == null) return;
             type_01 = null;
         }
         else if (_perkCategory == PerkButton.PerkCategory.Perk02)
         {
+            if (type_02 == null) return;
             type_02 = null;
         }
         else if (_perkCategory == PerkButton.PerkCategory.Perk03)
         {
+            if (type_03 == null) return;
             type_03 = null;
         }
 

@@ -114,6 +114,19 @@ public class PerkAndHudTests : EnemyRunTest
 	}
 
 	[Fact]
+	public void PerkButtons_AFreePerkTurnedOffTakesNothingOffTheTotal()
+	{
+		StartRun(700, false);
+		Find("Perks").SendMessage("FreePerk");
+		int slot = new[] { 1, 2, 3 }.Single(i => Find("FreePerk" + i).activeSelf) - 1;
+		Tap("Perk_" + new[] { "shield", "doubleCoin", "snoop" }[slot]);
+		Tap("Perk_" + new[] { "revenge", "magnet", "meteor" }[slot]);
+		Tap("Buy");
+		Assert.Equal(700 - new[] { 300, 100, 200 }[slot], DBManager.GetFunds("coins"));
+		NoErrors();
+	}
+
+	[Fact]
 	public void PerkButtons_TheResultsTotalIsTheFundsLeftAfterThePerks()
 	{
 		StartRun(700, false);
