@@ -169,16 +169,16 @@ public class JellyBean : MonoBehaviour {
 			int tmpInt=bul.sprayBullet.damage; 
 			onFrozen.SetActive(true);
 			anim.SetLayerWeight(1,1);
+			// The flag stops overlapping thaw timers; the first one ends the freeze 1.4 s after
+			// the first hit. It is set before Attack, so the charge runs at the frozen 0.6.
+			if(!isFrozen){StartCoroutine(OnFrozen());isFrozen=true;}
 			Attack(true);
             SoundManager.PlaySFX("Enemie_hit");
 			jellyBellyProps.hits-=tmpInt;
-			// This changes the stored speed only; jellyMove picks it up when StopAttack copies it
-			// back after 3 seconds.
+			// This changes the stored speed only; jellyMove picks it up only if StopAttack copies
+			// it back before the thaw restores 0.35.
 			jellyBellyProps.speed=0.2f;  
 			StartCoroutine(BulletAnim());
-			// The flag stops overlapping thaw timers; the first one ends the freeze 1.4 s after
-			// the first hit.
-			if(!isFrozen){StartCoroutine(OnFrozen());isFrozen=true;}
 			if(charMan.isSpecial==false)
 				Destroy(other.gameObject);
 		}

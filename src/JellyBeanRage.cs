@@ -217,6 +217,13 @@ public class JellyBeanRage : MonoBehaviour
             int damage = bullet.sprayBullet.damage;
             onFrozen.SetActive(true);
             anim.SetLayerWeight(1, 1f);
+            // Only one thaw timer runs at a time, so further freeze hits while frozen do not
+            // extend the freeze. Set before Attack, so the charge runs at the frozen 0.6.
+            if (!isFrozen)
+            {
+                StartCoroutine("OnFrozen");
+                isFrozen = true;
+            }
 
             Attack(true);
             SoundManager.PlaySFX("Enemie_hit", false, 0, System.Single.MaxValue, System.Single.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
@@ -226,13 +233,6 @@ public class JellyBeanRage : MonoBehaviour
             // OnFrozen restores 0.5 after 1.4 s.
             jellyBellyProps.speed = .3F;
             StartCoroutine("BulletAnim");
-            // Only one thaw timer runs at a time, so further freeze hits while frozen do not
-            // extend the freeze.
-            if (!isFrozen)
-            {
-                StartCoroutine("OnFrozen");
-                isFrozen = true;
-            }
 
                        // During the player's special, freeze and fire projectiles stay alive and
                        // can hit more enemies.

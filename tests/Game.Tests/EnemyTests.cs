@@ -34,16 +34,16 @@ public abstract class EnemyRunTest : GameTest
 		return go;
 	}
 
-	/// <summary>Fires n bullets of a gun (they start at the gun), puts them on the target and
-	/// runs the frame of the hit and the next.</summary>
-	protected void Shoot(GameObject target, int gun = Bullet, int n = 1)
+	/// <summary>Fires n bullets of a gun (they start at the gun), puts them on the target (or off
+	/// its centre by offset) and runs the frame of the hit and the next.</summary>
+	protected void Shoot(GameObject target, int gun = Bullet, int n = 1, Vector3 offset = default)
 	{
 		if (target == null) return;
 		List<GameObject> shots = new List<GameObject>();
 		for (int i = 0; i < n; i++) shots.Add((GameObject)Object.Instantiate(hero.bullets[gun]));
 		shots.ForEach(s => s.SetActive(true));
 		EngineHost.Step(Frame);
-		shots.ForEach(s => s.transform.position = target.transform.position);
+		shots.ForEach(s => s.transform.position = target.transform.position + offset);
 		Run(2 * Frame);
 	}
 
@@ -125,6 +125,21 @@ public class EnemyTests : EnemyRunTest
 		Assert.Equal(0.25f, star.starMan.speed);
 		Run(1.5f);
 		Assert.Equal(0.7f, star.starMan.speed);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AFreezeShotMakesAJellyBeanChargeAtTheFrozenSpeed()
+	{
+		StartRun();
+		float x = -2f;
+		foreach (GameObject kind in spawner.Enemies_04Jelly)
+		{
+			JellyMove move = Spawn(kind, x++, 2.3f).GetComponent<JellyMove>();
+			// The shot reaches the shell, off the shield bean's belly.
+			Shoot(move.transform.GetChild(0).gameObject, Freeze, 1, new Vector3(0f, 0.12f, 0f));
+			Assert.Equal(0.6f, move.speed);
+		}
 		NoErrors();
 	}
 
