@@ -87,6 +87,10 @@ public class SquidHead : MonoBehaviour
     /// Last attack index, used so PickAttack never repeats the same attack twice in a row.
     /// </summary>
     private int tmpAttack = -1;
+    /// <summary>
+    /// Raised by each external stop, so a timed stop started before it chains no second attack.
+    /// </summary>
+    private int attackChain;
     private bool dogAttack = false;
     private bool hadIdle;
     private bool hadSucking;
@@ -358,14 +362,16 @@ public class SquidHead : MonoBehaviour
     
     /// <summary>
     /// Ends the current attack after a delay, resets the state, sends the stop events for the
-    /// surviving tentacles, then chains the next attack. Does nothing once the boss is dead.
+    /// surviving tentacles, then chains the next attack. Does nothing once the boss is dead, or
+    /// once an external stop has come after it started.
     /// </summary>
     public IEnumerator StopAllAttacks(float time)
     {
+        int chain = attackChain;
         yield return new WaitForSeconds(time);
 
 
-        if (squidHead.hits > 0)
+        if (squidHead.hits > 0 && chain == attackChain)
         {          
             // Restores the drift-back speed that Update decays.
             squidHead.speed = 0.9f;
@@ -414,6 +420,7 @@ public class SquidHead : MonoBehaviour
     {
         if (squidHead.hits > 0)
         {
+            attackChain++;
             StartCoroutine(StopAllAttacks(0f));
         }
     }

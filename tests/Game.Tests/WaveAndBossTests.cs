@@ -132,6 +132,21 @@ public class WaveAndBossTests : GameTest
 	}
 
 	[Fact]
+	public void TheZerganoidQueen_TentaclesEndingHerAttacksEarlyLeaveOneAttackAtATime()
+	{
+		SquidHead head = ZerganoidQueen().GetComponentInChildren<SquidHead>();
+		Run(12f);
+		// Three tentacles' resets end her attacks early; each of her picks logs its number.
+		for (int i = 0; i < 3; i++) { head.ExternalCoroutineCall(); Run(2f); }
+		int picks = Debug.Logs.Count;
+		Run(30f);
+		picks = Debug.Logs.Skip(picks).Count(l => l.Length == 1 && "0123".Contains(l));
+		// Her attacks last 3 to 5 s.
+		Assert.InRange(picks, 6, 11);
+		NoErrors();
+	}
+
+	[Fact]
 	public void ThePortalLetsBobThroughOnlyOnceTheDyingBossIsGone()
 	{
 		GameObject boss = ZerganoidQueen();
