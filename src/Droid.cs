@@ -130,7 +130,7 @@ public class Droid : MonoBehaviour
 			// an animation event calls StopAttack or PickAttack.
 			if (attackPick < 0.4f)
 			{
-				droid.speed = 0.45f;
+				if (!isFrozen) droid.speed = 0.45f;
 				anim.SetBool("attack", true);
 			}
 		}
@@ -158,7 +158,7 @@ public class Droid : MonoBehaviour
 
 			if (attackPick < 0.4f)
 			{
-				droid.speed = 0.45f;
+				if (!isFrozen) droid.speed = 0.45f;
 				anim.SetBool("attack", false);
 			}
 		}

@@ -69,7 +69,7 @@ public class WarningSIgn : MonoBehaviour {
 
 	void OnTriggerExit2D(Collider2D other)
 	{
-		if (other.tag == "Enemy") {
+		if (other.tag == "Enemy" && other.gameObject == tmpenemy) {
 						tmpenemy = null;
 						enemy = false;
 				} else if (other.tag == "Bob") {
