@@ -201,24 +201,22 @@ public class JellyBeanNoShield : MonoBehaviour {
         } 
             else if (other.tag == "freeze") 
         {
-            // Attack runs before isFrozen is set, so the first freeze hit still gets the 1.2
-            // attack speed. Later hits within the freeze window get 0.6.
             Bullets spray = other.gameObject.GetComponent<Bullets> ();
             int dmg = spray.sprayBullet.damage;
             onFrozen.SetActive (true);
             anim.SetLayerWeight (1, 1);
-            Attack (true);
-            SoundManager.PlaySFX ("Enemie_hit");
-            jellyBellyProps.hits = jellyBellyProps.hits - dmg;
-            jellyBellyProps.speed = 0.2f;
-            StartCoroutine (BulletAnim ());
             // The isFrozen guard keeps only one thaw timer running. Freeze hits during the window
-            // do not extend it.
+            // do not extend it. It is set before Attack, so the charge runs at the frozen 0.6.
             if (!isFrozen) 
             {
                 StartCoroutine (OnFrozen ());
                 isFrozen = true;
             }
+            Attack (true);
+            SoundManager.PlaySFX ("Enemie_hit");
+            jellyBellyProps.hits = jellyBellyProps.hits - dmg;
+            jellyBellyProps.speed = 0.2f;
+            StartCoroutine (BulletAnim ());
             // While the player's special is active, the freeze or fire projectile is not
             // destroyed, so it keeps hitting.
             if (!charMan.isSpecial) 

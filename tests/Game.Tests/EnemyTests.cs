@@ -133,11 +133,11 @@ public class EnemyTests : EnemyRunTest
 	{
 		StartRun();
 		float x = -2f;
-		foreach (GameObject kind in spawner.Enemies_04Jelly)
+		foreach (GameObject kind in spawner.Enemies_04Jelly.Concat(spawner.Enemies_05JellyNoShield))
 		{
 			JellyMove move = Spawn(kind, x++, 2.3f).GetComponent<JellyMove>();
 			// The shot reaches the shell, off the shield bean's belly.
-			Shoot(move.transform.GetChild(0).gameObject, Freeze, 1, new Vector3(0f, 0.12f, 0f));
+			Shoot(move.transform.childCount > 0 ? move.transform.GetChild(0).gameObject : move.gameObject, Freeze, 1, new Vector3(0f, 0.12f, 0f));
 			Assert.Equal(0.6f, move.speed);
 		}
 		NoErrors();
