@@ -20,8 +20,7 @@ public class DogButton : MonoBehaviour {
         if (uiSprite.fillAmount < 1)
         {
             uiSprite.spriteName = buttonFilling;
-        	float tmp = (float)charMan.bob.meteorKills / 50f;
-        	uiSprite.fillAmount = tmp;
+        	uiSprite.fillAmount = charMan.bob.meteorKills / 50f;
         }
         else if (uiSprite.fillAmount == 1)
         {

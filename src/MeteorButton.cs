@@ -38,8 +38,7 @@ public class MeteorButton : MonoBehaviour {
 		if(uiSprite.fillAmount < 1){
 			// Above 50 kills the fill goes past 1; NGUI clamps it, so the button still counts as
 			// full.
-			float black = charMan.bob.meteorKills / 50f;
-			uiSprite.fillAmount = black;
+			uiSprite.fillAmount = charMan.bob.meteorKills / 50f;
 			uiSprite.spriteName = "meteor_filling";
 		}
 
