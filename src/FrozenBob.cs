@@ -30,8 +30,8 @@ public class FrozenBob : MonoBehaviour
 		// itself rather than being destroyed.
 		if (iceLife < 1)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(iceParticleSystem, base.transform.position, Quaternion.identity) as GameObject;
-			gameObject.SetActive(true);
+			GameObject iceBreak = UnityEngine.Object.Instantiate(iceParticleSystem, base.transform.position, Quaternion.identity) as GameObject;
+			iceBreak.SetActive(true);
 			iceLife = 8;
 			anim.SetBool("frozen", false);
 			SoundManager.PlaySFX("iceshieldbreak");
@@ -47,9 +47,8 @@ public class FrozenBob : MonoBehaviour
 	{
 		if (other.tag == "Bullet")
 		{
-			Bullets component = other.gameObject.GetComponent<Bullets>();
-			int damage = component.sprayBullet.damage;
-			iceLife -= damage;
+			Bullets bullet = other.gameObject.GetComponent<Bullets>();
+			iceLife -= bullet.sprayBullet.damage;
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
 			StartCoroutine(BulletAnim());
@@ -58,9 +57,8 @@ public class FrozenBob : MonoBehaviour
 		}
 		else if (other.tag == "pierceBullet")
 		{
-			Bullets component2 = other.gameObject.GetComponent<Bullets>();
-			int damage2 = component2.sprayBullet.damage;
-			iceLife -= damage2;
+			Bullets bullet = other.gameObject.GetComponent<Bullets>();
+			iceLife -= bullet.sprayBullet.damage;
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
 			StartCoroutine(BulletAnim());
@@ -68,9 +66,8 @@ public class FrozenBob : MonoBehaviour
 		}
 		else if (other.tag == "AlliBullet")
 		{
-			AlliBullet component3 = other.gameObject.GetComponent<AlliBullet>();
-			int damage3 = component3.alliBullet.damage;
-			iceLife -= damage3;
+			AlliBullet alliBullet = other.gameObject.GetComponent<AlliBullet>();
+			iceLife -= alliBullet.alliBullet.damage;
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
 			StartCoroutine(BulletAnim());
@@ -89,16 +86,16 @@ public class FrozenBob : MonoBehaviour
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
 			StartCoroutine(BulletAnim());
-			MissleScript component4 = other.gameObject.GetComponent<MissleScript>();
-			iceLife -= component4.missle.damage;
-			component4.Explosion(other.gameObject.transform);
+			MissleScript missle = other.gameObject.GetComponent<MissleScript>();
+			iceLife -= missle.missle.damage;
+			missle.Explosion(other.gameObject.transform);
 			UnityEngine.Object.Instantiate(bulletIceParticle, base.transform.position, Quaternion.identity);
 			UnityEngine.Object.Destroy(other.gameObject);
 		}
 		else if (other.tag == "missleExplosion")
 		{
-			Misslegun component5 = other.gameObject.GetComponent<Misslegun>();
-			iceLife -= component5.missleExp.damage;
+			Misslegun missleGun = other.gameObject.GetComponent<Misslegun>();
+			iceLife -= missleGun.missleExp.damage;
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
 			StartCoroutine(BulletAnim());
