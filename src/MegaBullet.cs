@@ -22,14 +22,14 @@ public class MegaBullet : MonoBehaviour
     Vector3 dist;
     public float testclamp;
 
-    GameObject tmpEnemy;
+    GameObject hitEnemy;
 
     void Update()
     {
         
         // Drops the contact when the enemy that was hit has been destroyed, so the beam grows
         // again.
-        if (tmpEnemy == null)
+        if (hitEnemy == null)
         {
             contact = false;
         }
@@ -74,17 +74,17 @@ public class MegaBullet : MonoBehaviour
                 clampValue = Mathf.Clamp(clampValue, -30, 30);
                 Megabullet.transform.localScale = new Vector3(clampValue, 1, 1);
             }
-            else if (contact && tmpEnemy != null)
+            else if (contact && hitEnemy != null)
             {
-                testclamp = Vector3.Distance(transform.position, tmpEnemy.transform.position);
+                testclamp = Vector3.Distance(transform.position, hitEnemy.transform.position);
 
-                if (tmpEnemy.transform.position.x > transform.position.x)
+                if (hitEnemy.transform.position.x > transform.position.x)
                 {
                     // A factor of 5 per unit of distance, with the sign chosen by the enemy's
                     // side. For example, an enemy 2 units to the right gives a scale of -10.
                     Megabullet.transform.localScale = new Vector3(testclamp * -5, 1, 1);
                 }
-                else if (tmpEnemy.transform.position.x < transform.position.x)
+                else if (hitEnemy.transform.position.x < transform.position.x)
                 {
                     Megabullet.transform.localScale = new Vector3(testclamp * 5, 1, 1);
                 }
@@ -97,7 +97,7 @@ public class MegaBullet : MonoBehaviour
             // starts from zero length.
             Megabullet.transform.localScale = new Vector3(0, 1, 1);
             megaAnim.SetBool("replay", true);
-            tmpEnemy = null;
+            hitEnemy = null;
             contact = false;
             megaAnim.StopPlayback();
         }
@@ -109,7 +109,7 @@ public class MegaBullet : MonoBehaviour
     {
         if (other.tag == "Enemy")
         {
-            tmpEnemy = other.gameObject;
+            hitEnemy = other.gameObject;
             contact = true;
         }
     }
