@@ -845,15 +845,15 @@ public class CharacterManager : MonoBehaviour
     {
         // The last entry in the "Suits" list wins. An unknown name leaves the Normal default and
         // sets no animator layer.
-        Dictionary<string, List<string>> suiMan = DBManager.GetAllSelected();
-        if(suiMan.ContainsKey("Suits"))
+        Dictionary<string, List<string>> selected = DBManager.GetAllSelected();
+        if(selected.ContainsKey("Suits"))
         {
             string mySelectedSuit = string.Empty;
 
-            List<string> tmpList2 = suiMan["Suits"];
-            for (int i = 0; i < tmpList2.Count; i++)
+            List<string> suits = selected["Suits"];
+            for (int i = 0; i < suits.Count; i++)
             {
-                mySelectedSuit = tmpList2[i];
+                mySelectedSuit = suits[i];
             }
 
             switch(mySelectedSuit)
@@ -1990,15 +1990,15 @@ public class CharacterManager : MonoBehaviour
     void GunSelected()
     {
         // The last entry in the "weapons" list is the one used.
-        Dictionary<string, List<string>> cMan = DBManager.GetAllSelected();
-        if(cMan.ContainsKey("weapons"))
+        Dictionary<string, List<string>> selected = DBManager.GetAllSelected();
+        if(selected.ContainsKey("weapons"))
         {
             string mySelectedGun = string.Empty;
 
-            List<string> tmpList2 = cMan["weapons"];
-            for (int i = 0; i < tmpList2.Count; i++)
+            List<string> weapons = selected["weapons"];
+            for (int i = 0; i < weapons.Count; i++)
             {
-                mySelectedGun = tmpList2[i];
+                mySelectedGun = weapons[i];
             }
 
             switch (mySelectedGun)
