@@ -41,7 +41,7 @@ public class CameraManager : MonoBehaviour {
     public Vector2 bobsRealPos;
 
 	/// <summary>
-	/// Holds true and is never read in the shown code.
+	/// Holds true and is never read.
 	/// </summary>
 	private bool follow = true;//bool to follow with the camer
 	/// <summary>
