@@ -189,8 +189,8 @@ public class NyanCat : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other){
 		if(other.tag == "Bullet"){
-			Bullets tetraBullet = other .gameObject.GetComponent<Bullets>();
-			int damage = tetraBullet.sprayBullet.damage;
+			Bullets bullet = other .gameObject.GetComponent<Bullets>();
+			int damage = bullet.sprayBullet.damage;
 			cat.hits -= damage;
 			anim.SetBool ("shot", true);
 			SoundManager.PlaySFX ("Enemie_hit");
@@ -208,8 +208,8 @@ public class NyanCat : MonoBehaviour {
 			Instantiate(bulletParticle, other.gameObject.transform.position,Quaternion.identity);
 			Destroy(other.gameObject);
 		}else if(other.tag == "pierceBullet"){
-			Bullets tetraBullet = other .gameObject.GetComponent<Bullets>();
-			int damage = tetraBullet.sprayBullet.damage;
+			Bullets bullet = other .gameObject.GetComponent<Bullets>();
+			int damage = bullet.sprayBullet.damage;
 			cat.hits -= damage;
 			anim.SetBool ("shot", true);
 			SoundManager.PlaySFX ("Enemie_hit");
@@ -250,8 +250,8 @@ public class NyanCat : MonoBehaviour {
 			
 			StartCoroutine (BulletAnim ());
 		}else if(other.tag == "freeze"){
-			Bullets fuzzBullet = other.gameObject.GetComponent<Bullets>();
-			int dmg = fuzzBullet.sprayBullet.damage;
+			Bullets freezeBullet = other.gameObject.GetComponent<Bullets>();
+			int dmg = freezeBullet.sprayBullet.damage;
 			onFrozen.SetActive(true);
 			anim.SetBool ("shot", true);
 			SoundManager.PlaySFX ("Enemie_hit");
