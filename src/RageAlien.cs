@@ -54,7 +54,7 @@ public class RageAlien : MonoBehaviour
         cameraEndZone = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
         cameraBeginZone = Camera.main.ScreenToWorldPoint(Vector3.zero);
 
-        smallAlien = new EnemyProperties(4, 1, 40, "Enemy", (0.5f));
+        smallAlien = new EnemyProperties(4, 1, 40, "Enemy", 0.5f);
         initLife = smallAlien.hits;
         deathPos = SpawnerPos[Random.Range(0, SpawnerPos.Length)];
     }
@@ -172,7 +172,7 @@ public class RageAlien : MonoBehaviour
     {
         if (other.tag == "Bullet")
         {
-            Bullets temp = (Bullets)other.gameObject.GetComponent<Bullets>();
+            Bullets temp = other.gameObject.GetComponent<Bullets>();
             int tempDamage = temp.sprayBullet.damage;
             // Hits may drop below zero. Any value under 1 counts as dead.
             smallAlien.hits -= tempDamage;
@@ -187,7 +187,7 @@ public class RageAlien : MonoBehaviour
         }
         else if (other.tag == "pierceBullet")
         {
-            Bullets temp = (Bullets)other.gameObject.GetComponent<Bullets>();
+            Bullets temp = other.gameObject.GetComponent<Bullets>();
             int tempDamage = temp.sprayBullet.damage;
             smallAlien.hits -= tempDamage;
             anim.SetBool("shot", true);
@@ -198,7 +198,7 @@ public class RageAlien : MonoBehaviour
         }
         else if (other.tag == "AlliBullet")
         {
-            AlliBullet temp = (AlliBullet)other.gameObject.GetComponent<AlliBullet>();
+            AlliBullet temp = other.gameObject.GetComponent<AlliBullet>();
             int tempDamage = temp.alliBullet.damage;
             smallAlien.hits -= tempDamage;
             anim.SetBool("shot", true);
@@ -229,14 +229,14 @@ public class RageAlien : MonoBehaviour
             anim.SetBool("shot", true);
             SoundManager.PlaySFX("Enemie_hit");
             StartCoroutine(BulletAnim());
-            MissleScript temp = (MissleScript)other.gameObject.GetComponent<MissleScript>();
+            MissleScript temp = other.gameObject.GetComponent<MissleScript>();
             smallAlien.hits -= temp.missle.damage;
             temp.Explosion(other.gameObject.transform);
             Destroy(other.gameObject);
         }
         else if (other.tag == "missleExplosion")
         {
-            Misslegun temp = (Misslegun)other.gameObject.GetComponent<Misslegun>();
+            Misslegun temp = other.gameObject.GetComponent<Misslegun>();
             smallAlien.hits -= temp.missleExp.damage;
             anim.SetBool("shot", true);
             SoundManager.PlaySFX("Enemie_hit");
@@ -244,7 +244,7 @@ public class RageAlien : MonoBehaviour
         }
         else if (other.tag == "fireBlaster")
         {
-            Bullets temp = (Bullets)other.gameObject.GetComponent<Bullets>();
+            Bullets temp = other.gameObject.GetComponent<Bullets>();
             int tempDamage = temp.sprayBullet.damage;
             onFire.SetActive(true);
             anim.SetBool("shot", true);
@@ -262,7 +262,7 @@ public class RageAlien : MonoBehaviour
         }
         else if (other.tag == "freeze")
         {
-            Bullets temp = (Bullets)other.gameObject.GetComponent<Bullets>();
+            Bullets temp = other.gameObject.GetComponent<Bullets>();
             int tempDamage = temp.sprayBullet.damage;
             onFrozen.SetActive(true);
             anim.SetBool("shot", true);
