@@ -137,8 +137,7 @@ public class StarmanRage : MonoBehaviour {
 		if(other.tag == "pierceBullet"){
 			var temp = other.gameObject.GetComponent<Bullets>();
 			var hit = temp.sprayBullet.damage;
-			int buff = hit;
-			starMan.hits -= buff;
+			starMan.hits -= hit;
 			
 			anim.SetLayerWeight(1, 1);
 			SoundManager.PlaySFX("Enemie_hit");
@@ -320,8 +319,8 @@ public class StarmanRage : MonoBehaviour {
 			mText = child.GetComponentInChildren<HUDText>();
 			child.AddComponent<UIFollowTarget>().target = transform;
 			// Combo kills show double points, matching the score added in Update.
-			int buff = starMan.points*2;
-			mText.Add(buff, Color.white, 2);
+			int pointsCombo = starMan.points*2;
+			mText.Add(pointsCombo, Color.white, 2);
 		}
 	}
 	
