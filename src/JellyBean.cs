@@ -105,8 +105,8 @@ public class JellyBean : MonoBehaviour {
 		if(other.tag == "Bullet"){
 			Bullets bul=other.gameObject.GetComponent<Bullets>();
 			// Unlike "Bullet", a pierce bullet is not destroyed and keeps flying through.
-			int tmpInt=bul.sprayBullet.damage; 
-			jellyBellyProps.hits-=tmpInt; 
+			int dmg=bul.sprayBullet.damage; 
+			jellyBellyProps.hits-=dmg; 
 			anim.SetLayerWeight(1,1);
             SoundManager.PlaySFX("Enemie_hit");
 			Attack(true);
@@ -116,8 +116,8 @@ public class JellyBean : MonoBehaviour {
 		}
 		else if(other.tag == "pierceBullet"){
 			Bullets bul=other.gameObject.GetComponent<Bullets>();
-			int tmpInt=bul.sprayBullet.damage; 
-			jellyBellyProps.hits-=tmpInt;
+			int dmg=bul.sprayBullet.damage; 
+			jellyBellyProps.hits-=dmg;
 			anim.SetLayerWeight(1,1);
             SoundManager.PlaySFX("Enemie_hit");
 			Attack(true);
@@ -126,8 +126,8 @@ public class JellyBean : MonoBehaviour {
 		}
 		else if(other.tag == "AlliBullet"){
 			AlliBullet ali=other.gameObject.GetComponent<AlliBullet>();
-			int tmpInt=ali.alliBullet.damage;
-			jellyBellyProps.hits-=tmpInt;
+			int dmg=ali.alliBullet.damage;
+			jellyBellyProps.hits-=dmg;
 			anim.SetLayerWeight(1,1);
             SoundManager.PlaySFX("Enemie_hit");
 			Attack(true);
@@ -166,7 +166,7 @@ public class JellyBean : MonoBehaviour {
 		}
 		else if(other.tag=="freeze"){
 			Bullets bul=other.gameObject.GetComponent<Bullets>();
-			int tmpInt=bul.sprayBullet.damage; 
+			int dmg=bul.sprayBullet.damage; 
 			onFrozen.SetActive(true);
 			anim.SetLayerWeight(1,1);
 			// The flag stops overlapping thaw timers; the first one ends the freeze 1.4 s after
@@ -174,7 +174,7 @@ public class JellyBean : MonoBehaviour {
 			if(!isFrozen){StartCoroutine(OnFrozen());isFrozen=true;}
 			Attack(true);
             SoundManager.PlaySFX("Enemie_hit");
-			jellyBellyProps.hits-=tmpInt;
+			jellyBellyProps.hits-=dmg;
 			// This changes the stored speed only; jellyMove picks it up only if StopAttack copies
 			// it back before the thaw restores 0.35.
 			jellyBellyProps.speed=0.2f;  
@@ -184,12 +184,12 @@ public class JellyBean : MonoBehaviour {
 		}
 		else if(other.tag=="fireBlaster"){
 			Bullets bul=other.gameObject.GetComponent<Bullets>();
-			int tmpInt=bul.sprayBullet.damage; 
+			int dmg=bul.sprayBullet.damage; 
 			Attack(true);
 			onFire.SetActive(true);
 			anim.SetLayerWeight(1,1);
             SoundManager.PlaySFX("Enemie_hit");
-			jellyBellyProps.hits-=tmpInt;  
+			jellyBellyProps.hits-=dmg;  
 			StartCoroutine(BulletAnim());
 			StartCoroutine(OnFire());
 			if(charMan.isSpecial==false)
@@ -291,7 +291,7 @@ public class JellyBean : MonoBehaviour {
 			mText = go.GetComponentInChildren<HUDText>();
 			go.AddComponent<UIFollowTarget>().target = transform;
 			// Must match the doubled score added on death.
-			int tempPoint=0; tempPoint=jellyBellyProps.points*2;
+			int tempPoint=jellyBellyProps.points*2;
 			mText.Add(tempPoint, Color.white,2f);
 		}
 	}
