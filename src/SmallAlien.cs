@@ -137,8 +137,8 @@ public class SmallAlien : MonoBehaviour {
 		if(other.tag=="Bullet")
 		{
 			Bullets tmpBullet = other.gameObject.GetComponent<Bullets>();
-			int tmpInt = tmpBullet.sprayBullet.damage;
-			smallAlien.hits -= tmpInt;
+			int dmg = tmpBullet.sprayBullet.damage;
+			smallAlien.hits -= dmg;
 			anim.SetBool("shot",true);
 			SoundManager.PlaySFX ("Enemie_hit", false, 0, float.MaxValue, float.MaxValue);
 			StartCoroutine(BulletAnim());
@@ -149,8 +149,8 @@ public class SmallAlien : MonoBehaviour {
 		if(other.tag=="pierceBullet")
 		{
 			Bullets tmpBullet = other.gameObject.GetComponent<Bullets>();
-			int tmpInt = tmpBullet.sprayBullet.damage;
-			smallAlien.hits -= tmpInt;
+			int dmg = tmpBullet.sprayBullet.damage;
+			smallAlien.hits -= dmg;
 			anim.SetBool("shot",true);
 			SoundManager.PlaySFX ("Enemie_hit", false, 0, float.MaxValue, float.MaxValue);
 			StartCoroutine(BulletAnim());
@@ -161,8 +161,8 @@ public class SmallAlien : MonoBehaviour {
 		if(other.tag == "AlliBullet")
 		{
 			AlliBullet tmpBullet = other.gameObject.GetComponent<AlliBullet>();
-			int tmpInt = tmpBullet.alliBullet.damage;
-			smallAlien.hits -= tmpInt;
+			int dmg = tmpBullet.alliBullet.damage;
+			smallAlien.hits -= dmg;
 			anim.SetBool("shot",true);
 			SoundManager.PlaySFX ("Enemie_hit", false, 0, float.MaxValue, float.MaxValue);
 			StartCoroutine(BulletAnim());
@@ -202,11 +202,11 @@ public class SmallAlien : MonoBehaviour {
 		else if(other.tag == "fireBlaster")
 		{
 			Bullets tmpBullet = other.gameObject.GetComponent<Bullets>();
-			int tmpInt = tmpBullet.sprayBullet.damage;
+			int dmg = tmpBullet.sprayBullet.damage;
 			onFire.SetActive(true);
 			anim.SetBool("shot",true);
 			SoundManager.PlaySFX ("Enemie_hit", false, 0, float.MaxValue, float.MaxValue);
-			smallAlien.hits -= tmpInt;
+			smallAlien.hits -= dmg;
 			StartCoroutine(BulletAnim());
 			StartCoroutine(OnFire());
 			// With isSpecial on, fire and freeze shots pass through and can hit more targets.
@@ -217,11 +217,11 @@ public class SmallAlien : MonoBehaviour {
 		else if(other.tag == "freeze")
 		{
 			Bullets tmpBullet = other.gameObject.GetComponent<Bullets>();
-			int tmpInt = tmpBullet.sprayBullet.damage;
+			int dmg = tmpBullet.sprayBullet.damage;
 			onFrozen.SetActive(true);
 			anim.SetBool("shot",true);
 			SoundManager.PlaySFX ("Enemie_hit", false, 0, float.MaxValue, float.MaxValue);
-			smallAlien.hits -= tmpInt;
+			smallAlien.hits -= dmg;
 			// The slowdown is applied on every freeze hit, but only the first starts the timer.
 			// The speed is restored 1.4 s after that first hit, even if later hits landed
 			// meanwhile.
@@ -324,14 +324,14 @@ public class SmallAlien : MonoBehaviour {
 			tmp.AddComponent<UIFollowTarget>().target = transform;
 			// The floating text shows the same doubled amount that was added to the score during
 			// the combo.
-			int tmpHit = smallAlien.points*2;
-			mText.Add(tmpHit, Color.white, 2f);
+			int doubleScore = smallAlien.points*2;
+			mText.Add(doubleScore, Color.white, 2f);
 		}
 	}
 
 	void ParticlesDeath(){
-		GameObject child = Instantiate(Particles_Death,transform.position,Quaternion.identity) as GameObject;
-		child.SetActive(true);
+		GameObject particles = Instantiate(Particles_Death,transform.position,Quaternion.identity) as GameObject;
+		particles.SetActive(true);
 	}
 
 	void Death(){
