@@ -146,7 +146,7 @@ public class JellyBeanRage : MonoBehaviour
 
             Attack(true);
             StartCoroutine("BulletAnim");
-            GameObject effect = Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity)as GameObject; ;
+            Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity);
 
             Destroy(other.gameObject);
           
@@ -163,7 +163,7 @@ public class JellyBeanRage : MonoBehaviour
             StartCoroutine("BulletAnim");
             SoundManager.PlaySFX("Enemie_hit", false, 0, System.Single.MaxValue, System.Single.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
 
-            GameObject effect = Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity)as GameObject;
+            Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity);
         }
 
         else if (other.tag == "AlliBullet")
@@ -176,7 +176,7 @@ public class JellyBeanRage : MonoBehaviour
             StartCoroutine("BulletAnim");
             SoundManager.PlaySFX("Enemie_hit", false, 0, System.Single.MaxValue, System.Single.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
 
-            GameObject effect = Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity) as GameObject; ;
+            Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity);
 
             Destroy(other.gameObject);
         }

@@ -27,7 +27,7 @@ public class JellyBelly : MonoBehaviour
             // The coroutine runs on this component, so it keeps going even if the owner is
             // disabled.
             StartCoroutine(jellybean.BulletAnim());
-            GameObject effect = Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity);
        
             Destroy(other.gameObject);
         }
@@ -40,7 +40,7 @@ public class JellyBelly : MonoBehaviour
 
             jellybean.jellyBellyProps.hits -= dam;
             StartCoroutine(jellybean.BulletAnim());
-            GameObject effect = Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity)as GameObject;
+            Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity);
         }
 
         else if (other.tag == "AlliBullet")
@@ -51,7 +51,7 @@ public class JellyBelly : MonoBehaviour
             jellybean.Attack(true);
             SoundManager.PlaySFX("Enemie_hit", false, 0, System.Single.MaxValue, System.Single.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
 
-            GameObject effect = Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity) as GameObject; ;
+            Instantiate(bulletParticle, other.gameObject.transform.position, Quaternion.identity);
 
             Destroy(other.gameObject);
 
