@@ -354,13 +354,13 @@ public class JellyBeanNoShield : MonoBehaviour {
                 Destroy(this);
                 return;
             }
-                GameObject kills = NGUITools.AddChild (HUDRoot.go, ScorePrefab);
-                tmpHudChild = kills;
-            mText = kills.GetComponentInChildren<HUDText> ();
+                GameObject popup = NGUITools.AddChild (HUDRoot.go, ScorePrefab);
+                tmpHudChild = popup;
+            mText = popup.GetComponentInChildren<HUDText> ();
 
             // Makes the floating points track the jelly. Death destroys this HUD child together
             // with the jelly.
-            kills.AddComponent<UIFollowTarget> ().target = this.transform;
+            popup.AddComponent<UIFollowTarget> ().target = this.transform;
 
                 mText.Add (jellyBellyProps.points, Color.white, 2f);
         }
@@ -372,11 +372,11 @@ public class JellyBeanNoShield : MonoBehaviour {
                 Destroy(this);
                 return;
             }
-                GameObject kills = NGUITools.AddChild (HUDRoot.go, ScoreGold);
-                tmpHudChild = kills;
-            mText = kills.GetComponentInChildren<HUDText> ();
+                GameObject popup = NGUITools.AddChild (HUDRoot.go, ScoreGold);
+                tmpHudChild = popup;
+            mText = popup.GetComponentInChildren<HUDText> ();
 
-            kills.AddComponent<UIFollowTarget> ().target = this.transform;
+            popup.AddComponent<UIFollowTarget> ().target = this.transform;
             
             int tmpPoints = jellyBellyProps.points * 2;
                 mText.Add (tmpPoints, Color.white, 2f);
@@ -385,9 +385,9 @@ public class JellyBeanNoShield : MonoBehaviour {
 
     void ParticlesDeath ()
     {
-        GameObject m = Instantiate (Particles_Death, transform.position, Quaternion.identity) as GameObject;
+        GameObject particles = Instantiate (Particles_Death, transform.position, Quaternion.identity) as GameObject;
         
-        m.SetActive(true);
+        particles.SetActive(true);
 
     }
 
