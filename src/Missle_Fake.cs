@@ -173,9 +173,9 @@ public class Missle_Fake : MonoBehaviour {
 
         if (other.tag == "AlliBullet")
         {
-            AlliBullet sprayBullet;
-            sprayBullet = other.gameObject.GetComponent<AlliBullet>();
-            int bulletDmg = sprayBullet.alliBullet.damage;
+            AlliBullet alliBullet;
+            alliBullet = other.gameObject.GetComponent<AlliBullet>();
+            int bulletDmg = alliBullet.alliBullet.damage;
             missle.hits -= bulletDmg;
             anim.SetLayerWeight(1, 1);
             SoundManager.PlaySFX("Enemie_hit");
@@ -199,19 +199,19 @@ public class Missle_Fake : MonoBehaviour {
             anim.SetLayerWeight(1, 1);
             SoundManager.PlaySFX("Enemie_hit");
             StartCoroutine("BulletAnim");
-            MissleScript sprayBullet;
-            sprayBullet = other.gameObject.GetComponent<MissleScript>();
-            missle.hits -= sprayBullet.missle.damage;
+            MissleScript missleScript;
+            missleScript = other.gameObject.GetComponent<MissleScript>();
+            missle.hits -= missleScript.missle.damage;
             // The missile's own explosion is triggered before the missile object is removed.
-            sprayBullet.Explosion(other.gameObject.transform);
+            missleScript.Explosion(other.gameObject.transform);
             Destroy(other.gameObject);
         }
 
         if (other.tag == "missleExplosion")
         {
-            Misslegun sprayBullet;
-            sprayBullet = other.gameObject.GetComponent<Misslegun>();
-            missle.hits -= sprayBullet.missleExp.damage;
+            Misslegun missleGun;
+            missleGun = other.gameObject.GetComponent<Misslegun>();
+            missle.hits -= missleGun.missleExp.damage;
             anim.SetLayerWeight(1, 1);
             SoundManager.PlaySFX("Enemie_hit");
             StartCoroutine("BulletAnim");
