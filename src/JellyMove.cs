@@ -88,7 +88,7 @@ public class JellyMove : MonoBehaviour
         else if (attack)
         {
             // Stores the target once per charge, so the charge goes to where Bob was and does not
-            // track him. AttackTimer sets tmpPos back to true.
+            // track him. StopAttack sets tmpPos back to true.
             if (tmpPos)
             {
                 tmpBobPos = Bob.transform.position;
