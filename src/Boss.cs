@@ -69,7 +69,7 @@ public class Boss : MonoBehaviour {
 		// Health below this quarter of the starting hits makes the bar blink, e.g. 300 * 25 / 100
 		// = 75, so blinking starts once hits drop to 74 or lower.
 		blinkProcentage = startLife * 25 / 100;
-		SoundManager.PlaySFX("hunter_cry", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+		SoundManager.PlaySFX("hunter_cry", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 
 	}
 	void Update () {
@@ -86,7 +86,7 @@ public class Boss : MonoBehaviour {
 			if (missionCheck) {
 				BossFx.SetActive (true);
 				if (!charMan.isCombo) {
-					SoundManager.PlaySFX ("BOSS_die(phase1)", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+					SoundManager.PlaySFX ("BOSS_die(phase1)", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 					charMan.bob.combo += 100f;
 					charMan.bob.score += vickingBoss.points;
 					SIS.DBManager.IncrementPlayerData ("score", vickingBoss.points);
@@ -153,8 +153,8 @@ public class Boss : MonoBehaviour {
 		// the next at 100. The threshold moves down by exactly 100, so one large hit gives only
 		// one pickup this frame and the rest follow on the next frames.
 		if(vickingBoss.hits <= tmpBosslife - 100){
-			GameObject gameObject = (GameObject)Instantiate(fuel,new Vector3(Random.Range (-2.5f, 0.0f),Random.Range (-0.3f,2.4f),0),Quaternion.identity);
-			gameObject.SetActive (true);
+			GameObject tmpFuel = (GameObject)Instantiate(fuel,new Vector3(Random.Range (-2.5f, 0.0f),Random.Range (-0.3f,2.4f),0),Quaternion.identity);
+			tmpFuel.SetActive (true);
 			tmpBosslife -= 100;
 		}
 		// attacking is false during the spawn attack (case 3), so the boss neither drifts nor
@@ -217,7 +217,7 @@ public class Boss : MonoBehaviour {
 			tmpAttack = attack;
 			break;
 		case 2:
-			SoundManager.PlaySFX ("HUNTER_switchgun1", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("HUNTER_switchgun1", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 			anim.SetBool ("idle", false);
 			anim.SetBool ("SwitchToGun", false);
 			anim.SetBool ("SwitchToRocket", true);
@@ -237,7 +237,7 @@ public class Boss : MonoBehaviour {
 			tmpAttack = attack;
 			break;
 		case 4:
-			SoundManager.PlaySFX ("HUNTER_changesides", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("HUNTER_changesides", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 			flipAttack = true;
 			// At exactly x = 0, flip keeps its previous value.
 			if (transform.position.x < 0) {
@@ -304,7 +304,7 @@ public class Boss : MonoBehaviour {
 				hasFlip = false;
 				StartCoroutine (ReAttack ());
 			}else if(!hasGunSwitch){
-				SoundManager.PlaySFX ("HUNTER_switchgun1", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+				SoundManager.PlaySFX ("HUNTER_switchgun1", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 				anim.SetBool ("idle", false);
 				anim.SetBool ("SwitchToGun", false);
 				anim.SetBool ("SwitchToRocket", true);
@@ -331,7 +331,7 @@ public class Boss : MonoBehaviour {
 			}
 			break;
 		case 4:
-			SoundManager.PlaySFX ("HUNTER_changesides", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("HUNTER_changesides", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 			if(hasFlip){
 				hasIdle = false;
 				hasShoot = false;
@@ -355,9 +355,9 @@ public class Boss : MonoBehaviour {
 		for (int i=0; i<spawners.Length; i++) {
 			// Places one random small enemy at each spawner. Parenting them to BossBirthParent
 			// lets the death cleanup remove them.
-			GameObject gameObject = (GameObject)Instantiate(smallEnemies[Random.Range (0, smallEnemies.Length)],spawners[i].position,Quaternion.identity);
-			gameObject.SetActive (true);
-			gameObject.transform.parent = BossBirthParent.transform;
+			GameObject tmpEnemy = (GameObject)Instantiate(smallEnemies[Random.Range (0, smallEnemies.Length)],spawners[i].position,Quaternion.identity);
+			tmpEnemy.SetActive (true);
+			tmpEnemy.transform.parent = BossBirthParent.transform;
 		}
 	}
 	IEnumerator ReAttack () {
@@ -382,29 +382,29 @@ public class Boss : MonoBehaviour {
 	void SpawnDroids () {
 		// Droids spawn on the side the boss is on. At exactly x = 0 no droid spawns.
 		if (transform.position.x < 0) {
-			GameObject gameObject = (GameObject)Instantiate (droid,spawnPosLeft[Random.Range (0, spawnPosLeft.Length)].transform.position, Quaternion.identity);
-			gameObject.SetActive (true);
-			gameObject.transform.parent = BossBirthParent.transform;
-            SoundManager.PlaySFX ("HUNTER_calldroids", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			GameObject tmpDroid = (GameObject)Instantiate (droid,spawnPosLeft[Random.Range (0, spawnPosLeft.Length)].transform.position, Quaternion.identity);
+			tmpDroid.SetActive (true);
+			tmpDroid.transform.parent = BossBirthParent.transform;
+            SoundManager.PlaySFX ("HUNTER_calldroids", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
         }
 		else if (transform.position.x > 0) {
-			GameObject gameObject = (GameObject)Instantiate (droid,spawnPosRight[Random.Range (0, spawnPosRight.Length)].transform.position, Quaternion.identity);
-			gameObject.SetActive (true);
-			gameObject.transform.parent = BossBirthParent.transform;
-            SoundManager.PlaySFX ("HUNTER_calldroids", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			GameObject tmpDroid = (GameObject)Instantiate (droid,spawnPosRight[Random.Range (0, spawnPosRight.Length)].transform.position, Quaternion.identity);
+			tmpDroid.SetActive (true);
+			tmpDroid.transform.parent = BossBirthParent.transform;
+            SoundManager.PlaySFX ("HUNTER_calldroids", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
         }
 		}
 	void Shoot () {
 		GameObject tmpGame = (GameObject)Instantiate (Lazer, BulletPos.transform.position, Quaternion.identity);
 		tmpGame.transform.eulerAngles = transform.eulerAngles;
 		tmpGame.SetActive (true);
-        SoundManager.PlaySFX ("HUNTER_shootlaser1", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+        SoundManager.PlaySFX ("HUNTER_shootlaser1", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
     }
 	void ShootRockets () {
 		GameObject tmpGame = (GameObject)Instantiate (Rockets [Random.Range (0, Rockets.Length)], BulletPos.transform.position, Quaternion.identity);
         tmpGame.SetActive (true);
 		tmpGame.transform.parent = BossBirthParent.transform;
-        SoundManager.PlaySFX ("HUNTER_bazooka", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+        SoundManager.PlaySFX ("HUNTER_bazooka", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
     }
 	void OnTriggerEnter2D (Collider2D other) {
 		if (other.tag == "Bullet") {
@@ -414,7 +414,7 @@ public class Boss : MonoBehaviour {
 			// Layer 1 is the hit flash. BulletAnim turns it off again after 0.05 seconds.
 			anim.SetLayerWeight (1, 1.0f);
 			StartCoroutine (BulletAnim ());
-			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
             Instantiate (bulletParticle, other.gameObject.transform.position, Quaternion.identity);
 			// Plain bullets are used up on impact. pierceBullet does no Destroy, so it keeps
 			// flying after dealing its damage.
@@ -426,7 +426,7 @@ public class Boss : MonoBehaviour {
 			vickingBoss.hits -= dmg;
 			anim.SetLayerWeight (1, 1.0f);
 			StartCoroutine (BulletAnim ());
-			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
             Instantiate (bulletParticle, other.gameObject.transform.position, Quaternion.identity);
 		}
 		if (other.tag == "AlliBullet") {
@@ -434,7 +434,7 @@ public class Boss : MonoBehaviour {
 			int dmg = tmpGame.alliBullet.damage;
 			vickingBoss.hits -= dmg;
 			anim.SetLayerWeight (1, 1.0f);
-			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 			StartCoroutine (BulletAnim ());
             Instantiate (bulletParticle, other.gameObject.transform.position, Quaternion.identity);
 			Destroy (other.gameObject);
@@ -446,7 +446,7 @@ public class Boss : MonoBehaviour {
 				vickingBoss.hits -= 10;
 				anim.SetLayerWeight (1, 1.0f);
 				StartCoroutine (BulletAnim ());
-				SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+				SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 				StartCoroutine (DogReset ());
 				dogAttack = true;
 			}
@@ -457,7 +457,7 @@ public class Boss : MonoBehaviour {
 		}
 		if (other.tag == "Missle") {
 			anim.SetLayerWeight (1, 1.0f);
-			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 			StartCoroutine (BulletAnim ());
 			MissleScript tmpMis = other.gameObject.GetComponent<MissleScript>();
 			vickingBoss.hits -= tmpMis.missle.damage;
@@ -468,14 +468,14 @@ public class Boss : MonoBehaviour {
 			Misslegun tmpMis = other.gameObject.GetComponent<Misslegun>();
 			vickingBoss.hits -= tmpMis.missleExp.damage;
 			anim.SetLayerWeight (1, 1.0f);
-			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 			StartCoroutine (BulletAnim ());
 		}
 		if (other.tag == "fireBlaster") {
 			Bullets tmpGame = (Bullets)other.gameObject.GetComponent (typeof(Bullets));
 			int dmg = tmpGame.sprayBullet.damage;
 			anim.SetLayerWeight (1, 1.0f);
-			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 			vickingBoss.hits -= dmg;
 			StartCoroutine (BulletAnim ());
 			// Fire and freeze shots survive contact while the special mode is active, so a single
@@ -488,7 +488,7 @@ public class Boss : MonoBehaviour {
 			Bullets tmpGame = (Bullets)other.gameObject.GetComponent (typeof(Bullets));
 			int dmg = tmpGame.sprayBullet.damage;
 			anim.SetLayerWeight (1, 1.0f);
-			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 			vickingBoss.hits -= dmg;
 			StartCoroutine (BulletAnim ());
 			if (!charMan.isSpecial) {
@@ -497,18 +497,18 @@ public class Boss : MonoBehaviour {
 		}
 		if (other.tag == "mineExplosion") {
 			anim.SetLayerWeight (1, 1.0f);
-			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 			vickingBoss.hits -= 1;
 			StartCoroutine (BulletAnim ());
 		}
 		// Bombs deal 4 with a sound but no hit flash.
 		if (other.tag == "Bomb") {
 			vickingBoss.hits -= 4;
-			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 		}
 		if (other.tag == "MeteorShower") {
 			vickingBoss.hits -= 10;
-			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+			SoundManager.PlaySFX ("Enemie_hit", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 			anim.SetLayerWeight (1, 1.0f);
 			StartCoroutine (BulletAnim ());
 		}
@@ -541,8 +541,8 @@ public class Boss : MonoBehaviour {
 			}
 			GameObject SI = NGUITools.AddChild (HUDRoot.go, ScorePrefab);
 			tmpHudChild = SI;
-			mText = (HUDText)((GameObject)SI).GetComponentInChildren (typeof(HUDText));
-			((GameObject)SI).AddComponent<UIFollowTarget> ().target = transform;
+			mText = (HUDText)SI.GetComponentInChildren (typeof(HUDText));
+			SI.AddComponent<UIFollowTarget> ().target = transform;
 			mText.Add (vickingBoss.points, Color.white, 2.0f);
 		} else if (charMan.isCombo) {		
 			if (HUDRoot.go == null) {
@@ -551,8 +551,8 @@ public class Boss : MonoBehaviour {
 			}
 			GameObject SI = NGUITools.AddChild (HUDRoot.go, ScoreGold);
 			tmpHudChild = SI;
-			mText = (HUDText)((GameObject)SI).GetComponentInChildren (typeof(HUDText));
-			((GameObject)SI).AddComponent<UIFollowTarget> ().target = transform;
+			mText = (HUDText)SI.GetComponentInChildren (typeof(HUDText));
+			SI.AddComponent<UIFollowTarget> ().target = transform;
 			// In combo mode the displayed value is doubled to match the score added on death.
 			int tmpPoints = vickingBoss.points * 2;
 			mText.Add (tmpPoints, Color.white, 2.0f);
@@ -562,7 +562,7 @@ public class Boss : MonoBehaviour {
 		// Removes the floating score label created by Points, if it exists. Destroy is called with
 		// whatever tmpHudChild holds.
 		Destroy (tmpHudChild);
-		SoundManager.PlaySFX ("BOSS_die(phase2)", false, 0.0f, 3.40282347E+38f, 3.40282347E+38f, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
+		SoundManager.PlaySFX ("BOSS_die(phase2)", false, 0.0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck);
 		SoundManager.StopMusic ();
 		BossFxDis ();
 		mainBar.gameObject.SetActive (false);
