@@ -146,7 +146,7 @@ public class JellyBossProperties : MonoBehaviour
                 // meter gains 100.
                 if (!charMan.isCombo)
                 {
-                    charMan.bob.combo += (float)100;
+                    charMan.bob.combo += 100f;
                     charMan.bob.score += JellyBoss.points;
                     SIS.DBManager.IncrementPlayerData("score", JellyBoss.points);
                 }
@@ -158,10 +158,10 @@ public class JellyBossProperties : MonoBehaviour
                 PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER", true);
                 charMan.Missions(null, 0, 0, 0, 0, this.JellyBoss.type);
                 SIS.DBManager.IncrementPlayerData("jelly", 1);
-                SimpleJSON.JSONNode saved1 = SIS.DBManager.GetPlayerData("jelly");
+                SimpleJSON.JSONNode jellyCount = SIS.DBManager.GetPlayerData("jelly");
                 // The unlock fires only when the stored count is exactly 2, so it happens on the
                 // second kill and is not repeated later.
-                if (saved1.AsInt == 2)
+                if (jellyCount.AsInt == 2)
                 {
                     UnlockItems.unlockItems.ItemUnlocked(6);
                 }
@@ -186,8 +186,8 @@ public class JellyBossProperties : MonoBehaviour
         // following frame.
         if (JellyBoss.hits <= (tmpBosslife - 100))
         {
-            GameObject clone6 = Instantiate(fuel, new Vector3(Random.Range(-2.5f, 0), Random.Range(-0.3f, 2.4f), 0), Quaternion.identity) as GameObject;
-            clone6.SetActive(true);
+            GameObject tmpFuel = Instantiate(fuel, new Vector3(Random.Range(-2.5f, 0), Random.Range(-0.3f, 2.4f), 0), Quaternion.identity) as GameObject;
+            tmpFuel.SetActive(true);
             tmpBosslife -= 100;
         }
         // The crack starts once, at 100 hits or fewer. The NoShield stage is entered only after
@@ -694,8 +694,8 @@ public class JellyBossProperties : MonoBehaviour
 
     private void Attack_02()
     {
-        GameObject clone = Instantiate(Spike, transform.position, Quaternion.identity) as GameObject;
-        clone.SetActive(true);
+        GameObject spike = Instantiate(Spike, transform.position, Quaternion.identity) as GameObject;
+        spike.SetActive(true);
         SoundManager.PlaySFX("JELLYBEAN_Needleshot1");
     }
 
@@ -715,10 +715,10 @@ public class JellyBossProperties : MonoBehaviour
                 Destroy(this);
                 return;
             }
-            GameObject clone = NGUITools.AddChild(HUDRoot.go, ScorePrefab);
-            tmpHudChild = clone;
-            mText = clone.GetComponentInChildren<HUDText>();
-            clone.AddComponent<UIFollowTarget>().target = transform;
+            GameObject hudChild = NGUITools.AddChild(HUDRoot.go, ScorePrefab);
+            tmpHudChild = hudChild;
+            mText = hudChild.GetComponentInChildren<HUDText>();
+            hudChild.AddComponent<UIFollowTarget>().target = transform;
             mText.Add(this.JellyBoss.points, Color.white, 2);
         }
         else if (charMan.isCombo)
@@ -728,10 +728,10 @@ public class JellyBossProperties : MonoBehaviour
                 Destroy(this);
                 return;
             }
-            GameObject clone1 = NGUITools.AddChild(HUDRoot.go, ScoreGold);
-            tmpHudChild = clone1;
-            mText = clone1.GetComponentInChildren<HUDText>();
-            clone1.AddComponent<UIFollowTarget>().target = transform;
+            GameObject hudChild = NGUITools.AddChild(HUDRoot.go, ScoreGold);
+            tmpHudChild = hudChild;
+            mText = hudChild.GetComponentInChildren<HUDText>();
+            hudChild.AddComponent<UIFollowTarget>().target = transform;
             int multiplyScore = this.JellyBoss.points * 2;
             mText.Add(multiplyScore, Color.white, 2);
         }
