@@ -87,10 +87,10 @@ public class TRex : MonoBehaviour
 		cameraManager.Trex = base.gameObject;
 		// The radar is a separate object that follows this enemy and flips attack on and off; it
 		// reports back through tRadar.TRexs.
-		GameObject gameObject = UnityEngine.Object.Instantiate(TrexRadar, base.transform.position, Quaternion.identity) as GameObject;
-		tRadar = gameObject.GetComponent<TRexRadar>();
+		GameObject radar = UnityEngine.Object.Instantiate(TrexRadar, base.transform.position, Quaternion.identity) as GameObject;
+		tRadar = radar.GetComponent<TRexRadar>();
 		tRadar.TRexs = base.gameObject;
-		gameObject.SetActive(true);
+		radar.SetActive(true);
 		// Health, points and speed are set here rather than in the inspector, so any serialized
 		// values of tRex are overwritten at start.
 		tRex = new EnemyProperties(20, 1, 150, "Enemy", 0.4f);
@@ -99,11 +99,11 @@ public class TRex : MonoBehaviour
 		// spawning right negates speed, so it walks left.
 		if (base.transform.position.x < 0f)
 		{
-			base.transform.localScale = new Vector3(0f - base.transform.localScale.x, base.transform.localScale.y, base.transform.localScale.z);
+			base.transform.localScale = new Vector3(-base.transform.localScale.x, base.transform.localScale.y, base.transform.localScale.z);
 		}
 		else
 		{
-			tRex.speed = 0f - tRex.speed;
+			tRex.speed = -tRex.speed;
 		}
 		StartCoroutine(PositionChanger());
 	}
@@ -137,8 +137,8 @@ public class TRex : MonoBehaviour
 				{
 					// Special fuel spawns at a random point inside a fixed world rectangle, not at
 					// the enemy's position.
-					GameObject gameObject = UnityEngine.Object.Instantiate(specialFuel, new Vector3(UnityEngine.Random.Range(-2.4f, 2.4f), UnityEngine.Random.Range(-0.35f, 2.4f), 0f), Quaternion.identity) as GameObject;
-					gameObject.SetActive(true);
+					GameObject tmpFuel = UnityEngine.Object.Instantiate(specialFuel, new Vector3(UnityEngine.Random.Range(-2.4f, 2.4f), UnityEngine.Random.Range(-0.35f, 2.4f), 0f), Quaternion.identity) as GameObject;
+					tmpFuel.SetActive(true);
 				}
 				if (!charMan.isCombo)
 				{
@@ -171,7 +171,7 @@ public class TRex : MonoBehaviour
 				// Facing follows the sign of speed; at exactly zero the current scale is kept.
 				if (tRex.speed > 0f)
 				{
-					base.transform.localScale = new Vector3(0f - currSize.x, base.transform.localScale.y, base.transform.localScale.z);
+					base.transform.localScale = new Vector3(-currSize.x, base.transform.localScale.y, base.transform.localScale.z);
 				}
 				else if (tRex.speed < 0f)
 				{
@@ -190,7 +190,7 @@ public class TRex : MonoBehaviour
 				}
 				else if (base.gameObject.transform.position.x < Bob.transform.position.x)
 				{
-					base.gameObject.transform.localScale = new Vector3(0f - currSize.x, base.transform.localScale.y, base.transform.localScale.z);
+					base.gameObject.transform.localScale = new Vector3(-currSize.x, base.transform.localScale.y, base.transform.localScale.z);
 				}
 			}
 		}
@@ -218,8 +218,8 @@ public class TRex : MonoBehaviour
 		// destroyed on contact, while pierce bullets keep flying.
 		if (other.tag == "Bullet")
 		{
-			Bullets component = other.gameObject.GetComponent<Bullets>();
-			int damage = component.sprayBullet.damage;
+			Bullets bullet = other.gameObject.GetComponent<Bullets>();
+			int damage = bullet.sprayBullet.damage;
 			tRex.hits -= damage;
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
@@ -229,9 +229,9 @@ public class TRex : MonoBehaviour
 		}
 		else if (other.tag == "pierceBullet")
 		{
-			Bullets component2 = other.gameObject.GetComponent<Bullets>();
-			int damage2 = component2.sprayBullet.damage;
-			tRex.hits -= damage2;
+			Bullets bullet = other.gameObject.GetComponent<Bullets>();
+			int damage = bullet.sprayBullet.damage;
+			tRex.hits -= damage;
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
 			StartCoroutine(BulletAnim());
@@ -239,9 +239,9 @@ public class TRex : MonoBehaviour
 		}
 		else if (other.tag == "AlliBullet")
 		{
-			AlliBullet component3 = other.gameObject.GetComponent<AlliBullet>();
-			int damage3 = component3.alliBullet.damage;
-			tRex.hits -= damage3;
+			AlliBullet alliBullet = other.gameObject.GetComponent<AlliBullet>();
+			int damage = alliBullet.alliBullet.damage;
+			tRex.hits -= damage;
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
 			StartCoroutine(BulletAnim());
@@ -268,27 +268,27 @@ public class TRex : MonoBehaviour
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
 			StartCoroutine(BulletAnim());
-			MissleScript component4 = other.gameObject.GetComponent<MissleScript>();
-			tRex.hits -= component4.missle.damage;
-			component4.Explosion(other.gameObject.transform);
+			MissleScript missle = other.gameObject.GetComponent<MissleScript>();
+			tRex.hits -= missle.missle.damage;
+			missle.Explosion(other.gameObject.transform);
 			UnityEngine.Object.Destroy(other.gameObject);
 		}
 		else if (other.tag == "missleExplosion")
 		{
-			Misslegun component5 = other.gameObject.GetComponent<Misslegun>();
-			tRex.hits -= component5.missleExp.damage;
+			Misslegun explosion = other.gameObject.GetComponent<Misslegun>();
+			tRex.hits -= explosion.missleExp.damage;
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
 			StartCoroutine(BulletAnim());
 		}
 		else if (other.tag == "freeze")
 		{
-			Bullets component6 = other.gameObject.GetComponent<Bullets>();
-			int damage4 = component6.sprayBullet.damage;
+			Bullets bullet = other.gameObject.GetComponent<Bullets>();
+			int damage = bullet.sprayBullet.damage;
 			onFrozen.SetActive(true);
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
-			tRex.hits -= damage4;
+			tRex.hits -= damage;
 			// Freezing overwrites speed with 0.25, which drops the patrol direction; OnFrozen
 			// later sets 0.4. isFrozen stops a second freeze from starting another timer.
 			tRex.speed = 0.25f;
@@ -307,12 +307,12 @@ public class TRex : MonoBehaviour
 		}
 		else if (other.tag == "fireBlaster")
 		{
-			Bullets component7 = other.gameObject.GetComponent<Bullets>();
-			int damage5 = component7.sprayBullet.damage;
+			Bullets bullet = other.gameObject.GetComponent<Bullets>();
+			int damage = bullet.sprayBullet.damage;
 			onFire.SetActive(true);
 			anim.SetLayerWeight(1, 1f);
 			SoundManager.PlaySFX("Enemie_hit");
-			tRex.hits -= damage5;
+			tRex.hits -= damage;
 			StartCoroutine(BulletAnim());
 			StartCoroutine(OnFire());
 			if (!charMan.isSpecial)
@@ -407,11 +407,11 @@ public class TRex : MonoBehaviour
 				UnityEngine.Object.Destroy(this);
 				return;
 			}
-			GameObject gameObject = NGUITools.AddChild(HUDRoot.go, ScorePrefab);
-			tmpHudChild = gameObject;
-			mText = gameObject.GetComponentInChildren<HUDText>();
-			UIFollowTarget uIFollowTarget = gameObject.AddComponent<UIFollowTarget>();
-			uIFollowTarget.target = base.transform;
+			GameObject hudChild = NGUITools.AddChild(HUDRoot.go, ScorePrefab);
+			tmpHudChild = hudChild;
+			mText = hudChild.GetComponentInChildren<HUDText>();
+			UIFollowTarget followTarget = hudChild.AddComponent<UIFollowTarget>();
+			followTarget.target = base.transform;
 			mText.Add(tRex.points, Color.white, 2f);
 		}
 		else if (charMan.isCombo)
@@ -421,20 +421,20 @@ public class TRex : MonoBehaviour
 				UnityEngine.Object.Destroy(this);
 				return;
 			}
-			GameObject gameObject2 = NGUITools.AddChild(HUDRoot.go, ScoreGold);
-			tmpHudChild = gameObject2;
-			mText = gameObject2.GetComponentInChildren<HUDText>();
-			UIFollowTarget uIFollowTarget2 = gameObject2.AddComponent<UIFollowTarget>();
-			uIFollowTarget2.target = base.transform;
-			int text = tRex.points * 2;
-			mText.Add(text, Color.white, 2f);
+			GameObject hudChild = NGUITools.AddChild(HUDRoot.go, ScoreGold);
+			tmpHudChild = hudChild;
+			mText = hudChild.GetComponentInChildren<HUDText>();
+			UIFollowTarget followTarget = hudChild.AddComponent<UIFollowTarget>();
+			followTarget.target = base.transform;
+			int comboPoints = tRex.points * 2;
+			mText.Add(comboPoints, Color.white, 2f);
 		}
 	}
 
 	private void ParticlesDeath()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Particles_Death, base.transform.position, Quaternion.identity) as GameObject;
-		gameObject.SetActive(true);
+		GameObject deathParticles = UnityEngine.Object.Instantiate(Particles_Death, base.transform.position, Quaternion.identity) as GameObject;
+		deathParticles.SetActive(true);
 	}
 
 	/// <summary>
