@@ -90,13 +90,13 @@ public class FrostyBoss : MonoBehaviour {
                 if (!charMan.isCombo)
                 {
                     charMan.bob.combo += 100;
-                    charMan.bob.score += (int)vickingBoss.points;
-                    SIS.DBManager.IncrementPlayerData("score", (int)vickingBoss.points);
+                    charMan.bob.score += vickingBoss.points;
+                    SIS.DBManager.IncrementPlayerData("score", vickingBoss.points);
                 }
                 else if (charMan.isCombo)
                 {
-                    charMan.bob.score += ((int)vickingBoss.points) * 2;
-                    SIS.DBManager.IncrementPlayerData("score", ((int)vickingBoss.points) * 2);
+                    charMan.bob.score += vickingBoss.points * 2;
+                    SIS.DBManager.IncrementPlayerData("score", vickingBoss.points * 2);
                 }
 
                 PlayGameServices.unlockAchievement("YOUR_ACHIEVEMENT_ID_PAST", true);
@@ -214,7 +214,7 @@ public class FrostyBoss : MonoBehaviour {
         attacking = true;
     }
     /// <summary>
-    /// Alternative selector that tracks which attacks have already run; nothing shown here calls
+    /// Alternative selector that tracks which attacks have already run; nothing in this class calls
     /// it.
     /// </summary>
     private void AttackMessageSender_(int attack)
@@ -348,9 +348,9 @@ public class FrostyBoss : MonoBehaviour {
         {
             // Plain bullets are destroyed on hit; pierce bullets below are left alive so they can
             // keep going.
-            Bullets bu = other.gameObject.GetComponent<Bullets>();
-            int bul = bu.sprayBullet.damage;
-            vickingBoss.hits -= bul;
+            Bullets bullet = other.gameObject.GetComponent<Bullets>();
+            int damage = bullet.sprayBullet.damage;
+            vickingBoss.hits -= damage;
             anim.SetLayerWeight(1, 1f);            
             StartCoroutine(BulletAnim());
             SoundManager.PlaySFX("Enemie_hit");
@@ -359,9 +359,9 @@ public class FrostyBoss : MonoBehaviour {
 
         }else if(other.tag =="pierceBullet")
         {
-            Bullets bu = other.gameObject.GetComponent<Bullets>();
-            int bul = bu.sprayBullet.damage;
-            vickingBoss.hits -= bul;
+            Bullets bullet = other.gameObject.GetComponent<Bullets>();
+            int damage = bullet.sprayBullet.damage;
+            vickingBoss.hits -= damage;
             anim.SetLayerWeight(1, 1f);
             StartCoroutine(BulletAnim());
             SoundManager.PlaySFX("Enemie_hit");
@@ -369,9 +369,9 @@ public class FrostyBoss : MonoBehaviour {
 
         }else if (other.tag =="AlliBullet")
         {
-            AlliBullet bu = other.gameObject.GetComponent<AlliBullet>();
-            int bul = bu.alliBullet.damage;
-            vickingBoss.hits -= bul;
+            AlliBullet bullet = other.gameObject.GetComponent<AlliBullet>();
+            int damage = bullet.alliBullet.damage;
+            vickingBoss.hits -= damage;
             anim.SetLayerWeight(1, 1f);
             SoundManager.PlaySFX("Enemie_hit");
             StartCoroutine(BulletAnim());
@@ -418,11 +418,11 @@ public class FrostyBoss : MonoBehaviour {
             StartCoroutine(BulletAnim());
         }else if(other.tag == "fireBlaster")
         {
-            Bullets bul = other.gameObject.GetComponent<Bullets>();
-            int bullets = bul.sprayBullet.damage;
+            Bullets bullet = other.gameObject.GetComponent<Bullets>();
+            int damage = bullet.sprayBullet.damage;
             anim.SetLayerWeight(1, 1f);
             SoundManager.PlaySFX("Enemie_hit");
-            vickingBoss.hits -= bullets;
+            vickingBoss.hits -= damage;
             StartCoroutine(BulletAnim());
             // Fire and freeze shots pass through the boss while the special is on.
             if (!charMan.isSpecial)
@@ -431,11 +431,11 @@ public class FrostyBoss : MonoBehaviour {
             }
         }else if (other.tag == "freeze")
         {
-            Bullets bul = other.gameObject.GetComponent<Bullets>();
-            int bullets = bul.sprayBullet.damage;
+            Bullets bullet = other.gameObject.GetComponent<Bullets>();
+            int damage = bullet.sprayBullet.damage;
             anim.SetLayerWeight(1, 1f);
             SoundManager.PlaySFX("Enemie_hit");
-            vickingBoss.hits -= bullets;
+            vickingBoss.hits -= damage;
             StartCoroutine(BulletAnim());
             if (!charMan.isSpecial)
             {
@@ -520,7 +520,7 @@ public class FrostyBoss : MonoBehaviour {
             mText = go.GetComponentInChildren<HUDText>();
             var follow = go.AddComponent<UIFollowTarget>();
             follow.target = transform;
-            int gold = (int)(vickingBoss.points * 2);
+            int gold = vickingBoss.points * 2;
             mText.Add(gold, Color.white, 2f);
         }
     }
