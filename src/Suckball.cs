@@ -532,7 +532,7 @@ public class Suckball : MonoBehaviour {
 			
 			yield return new WaitForSeconds(0.05f);
 			
-			this.gameObject.transform.position = (Vector3)lifePos[lifeTime];
+			this.gameObject.transform.position = lifePos[lifeTime];
 			lifeTime--;			
 		}
 	}
