@@ -8,7 +8,7 @@ using SimpleJSON;
 using SIS;
 /// <summary>
 /// Boss controller: enters from the right, then loops random attacks until hits drop below 1, after
-/// which Update runs the death rewards once and Death (not called from the code shown) tears down
+/// which Update runs the death rewards once and Death (not called in this class) tears down
 /// tentacles and the head.
 /// </summary>
 public class SquidHead : MonoBehaviour
@@ -576,7 +576,7 @@ public class SquidHead : MonoBehaviour
     }
 
     /// <summary>
-    /// Restarts itself every 2.5 s without end; nothing in the code shown starts it.
+    /// Restarts itself every 2.5 s without end; nothing in this class starts it.
     /// </summary>
     IEnumerator Attacks()
     {
@@ -596,8 +596,8 @@ public class SquidHead : MonoBehaviour
     }
 
     /// <summary>
-    /// Variant dispatcher that uses per-attack flags instead of tmpAttack; it is not called in the
-    /// code shown.
+    /// Variant dispatcher that uses per-attack flags instead of tmpAttack; it is not called in this
+    /// class.
     /// </summary>
     private void AttackMessageSender_(int _attack)
     {
@@ -777,10 +777,10 @@ public class SquidHead : MonoBehaviour
                 Destroy(this);
                 return;
             }
-            GameObject tmpHudhj = NGUITools.AddChild(HUDRoot.go, ScorePrefab);
-            tmpHudChild = tmpHudhj;
-            mText = tmpHudhj.GetComponentInChildren<HUDText>();
-            tmpHudhj.AddComponent<UIFollowTarget>().target = transform;
+            GameObject hudChild = NGUITools.AddChild(HUDRoot.go, ScorePrefab);
+            tmpHudChild = hudChild;
+            mText = hudChild.GetComponentInChildren<HUDText>();
+            hudChild.AddComponent<UIFollowTarget>().target = transform;
             mText.Add(squidHead.points, Color.white, 2f);           
         }
 
@@ -791,12 +791,12 @@ public class SquidHead : MonoBehaviour
                 Destroy(this);
                 return;
             }
-            GameObject tmpHudhj = NGUITools.AddChild(HUDRoot.go, ScoreGold);
-            tmpHudChild = tmpHudhj;
-            mText = tmpHudhj.GetComponentInChildren<HUDText>();
-            tmpHudhj.AddComponent<UIFollowTarget>().target = transform;
-            int tmpChar = squidHead.points * 2;
-           mText.Add(tmpChar, Color.white, 2f);
+            GameObject hudChild = NGUITools.AddChild(HUDRoot.go, ScoreGold);
+            tmpHudChild = hudChild;
+            mText = hudChild.GetComponentInChildren<HUDText>();
+            hudChild.AddComponent<UIFollowTarget>().target = transform;
+            int comboPoints = squidHead.points * 2;
+           mText.Add(comboPoints, Color.white, 2f);
         }
     }
 
