@@ -83,18 +83,18 @@ public class PukeBall : MonoBehaviour {
 
         if (other.tag == "Missle")
         {
-            MissleScript sprayBullet;
-            sprayBullet = other.gameObject.GetComponent<MissleScript>();
-            pukeball.hits -= sprayBullet.missle.damage;
-            sprayBullet.Explosion(other.gameObject.transform);
+            MissleScript missle;
+            missle = other.gameObject.GetComponent<MissleScript>();
+            pukeball.hits -= missle.missle.damage;
+            missle.Explosion(other.gameObject.transform);
             Destroy(other.gameObject);
         }
 
         if (other.tag == "missleExplosion")
         {
-            Misslegun sprayBullet;
-            sprayBullet = other.gameObject.GetComponent<Misslegun>();
-            pukeball.hits -= sprayBullet.missleExp.damage;
+            Misslegun explosion;
+            explosion = other.gameObject.GetComponent<Misslegun>();
+            pukeball.hits -= explosion.missleExp.damage;
         }
 
         if (other.tag == "mineExplosion")
