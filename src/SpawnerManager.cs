@@ -747,13 +747,13 @@ public class SpawnerManager : MonoBehaviour
 
 			// A range of 0 to 1 compared with less than 1.0 passes almost always, so all three
 			// rock groups are used in the bonus round: 3, 7 and 12 rocks.
-			if (UnityEngine.Random.Range (0f, 1f) < 1.0f) {
+			if (UnityEngine.Random.Range (0f, 1f) < rare_100) {
 				bonusRock_03 = enemyPick (Enemies_03Rock, 3);
 			}
-			if (UnityEngine.Random.Range (0f, 1f) < 1.0f) {
+			if (UnityEngine.Random.Range (0f, 1f) < rare_100) {
 				bonusRock_04 = enemyPick (Enemies_04Rocks, 7);
 			}
-			if (UnityEngine.Random.Range (0f, 1f) < 1.0f) {
+			if (UnityEngine.Random.Range (0f, 1f) < rare_100) {
 				bonusRock_05 = enemyPick (Enemies_05Rocks, 12);
 			}
 
@@ -846,25 +846,25 @@ public class SpawnerManager : MonoBehaviour
 					picked01 = enemyPick (Enemies_01, 1);
 				}
 
-				if (UnityEngine.Random.Range (0f, 1f) < 0.15f && waveCount > 3) {
+				if (UnityEngine.Random.Range (0f, 1f) < rare_40 && waveCount > 3) {
 					picked02nyan = enemyPick(Enemies_02Nyan, 1);
 				}
-				if (UnityEngine.Random.Range (0f, 1f) < 0.15f && waveCount > 5) {
+				if (UnityEngine.Random.Range (0f, 1f) < rare_40 && waveCount > 5) {
 					picked02sucker = enemyPick(Enemies_02Sucker, SuckPuke);
 				}
-				if (UnityEngine.Random.Range (0f, 1f) < 0.15f && waveCount > 6) {
+				if (UnityEngine.Random.Range (0f, 1f) < rare_40 && waveCount > 6) {
 					picked02trex = enemyPick(Enemies_02TRex, 1);
 				}
 
 				//Set the Rocks to a specific AMOUNT > 1f = always! 0.3f = 30% Chance.
-				if (UnityEngine.Random.Range (0f, 1f) < 0.3f) {
+				if (UnityEngine.Random.Range (0f, 1f) < rare_60) {
 					picked03Rocks = enemyPick(Enemies_03Rock, 1);
 				}
-				if (UnityEngine.Random.Range (0f, 1f) < 0.3f && waveCount > 2) {
+				if (UnityEngine.Random.Range (0f, 1f) < rare_60 && waveCount > 2) {
 					picked03puke = enemyPick(Enemies_03Puke, SuckPuke);
 				}
 
-				if (UnityEngine.Random.Range (0f, 1f) < 0.7f) {
+				if (UnityEngine.Random.Range (0f, 1f) < rare_80) {
 					if (activeGalaxy == ActiveGalaxy.MilkyWay) {
 						picked04alien = enemyPick (Enemies_04Alien, AliensCounter);
 					} else if (activeGalaxy == ActiveGalaxy.Mushroom) {
@@ -876,11 +876,11 @@ public class SpawnerManager : MonoBehaviour
 					}
 				}
 
-				if (UnityEngine.Random.Range (0f, 1f) < 0.7f) {
+				if (UnityEngine.Random.Range (0f, 1f) < rare_80) {
 					picked04Rocks = enemyPick (Enemies_04Rocks, 2);
 				}
 
-				if (UnityEngine.Random.Range (0f, 1f) < 1f) {
+				if (UnityEngine.Random.Range (0f, 1f) < rare_100) {
 					if (activeGalaxy == ActiveGalaxy.MilkyWay) {
 						picked05alien = enemyPick (Enemies_05Alien, SmallAlienCounter);
 					} else if (activeGalaxy == ActiveGalaxy.Mushroom) {
@@ -892,7 +892,7 @@ public class SpawnerManager : MonoBehaviour
 					}
 				}
 
-				if (UnityEngine.Random.Range (0f, 1f) < 1f) {
+				if (UnityEngine.Random.Range (0f, 1f) < rare_100) {
 					picked05Rocks = enemyPick (Enemies_05Rocks, 2);
 				}
 
@@ -969,7 +969,7 @@ public class SpawnerManager : MonoBehaviour
 					// since integer division drops the remainder.
 					int gap = (enemyCount - totalwaveMonsters) / 2;
 					int plusEnemies = 0;
-					if (UnityEngine.Random.Range (0f, 1f) < 1f) {
+					if (UnityEngine.Random.Range (0f, 1f) < rare_100) {
 						if (activeGalaxy == ActiveGalaxy.MilkyWay) {
 							GapComplete01 = enemyPick (Enemies_05Alien, gap);
 						} else if (activeGalaxy == ActiveGalaxy.Mushroom) {
@@ -983,7 +983,7 @@ public class SpawnerManager : MonoBehaviour
 							plusEnemies += GapComplete01.Count;
 						}
 					}
-					if (UnityEngine.Random.Range (0f, 1f) < 1f) {
+					if (UnityEngine.Random.Range (0f, 1f) < rare_100) {
 						if (activeGalaxy == ActiveGalaxy.MilkyWay) {
 							GapComplete02 = enemyPick (Enemies_04Alien, gap);
 						} else if (activeGalaxy == ActiveGalaxy.Mushroom) {
