@@ -188,16 +188,16 @@ public class PerkBuy : MonoBehaviour {
     {
         // Shows the preview balance. For example, 500 coins minus a 350 selection shows 150 in
         // green, and a 600 selection shows -100 in red.
-        int x = tmpCoins - _value;
-        if (x >= 0)
+        int balance = tmpCoins - _value;
+        if (balance >= 0)
         {
             PerkCoins.color = Color.green;
-            PerkCoins.text = x.ToString("N0",nfi);
+            PerkCoins.text = balance.ToString("N0",nfi);
         }
-        else if (x < 0)
+        else if (balance < 0)
         {
             PerkCoins.color = Color.red;
-            PerkCoins.text = x.ToString("N0", nfi);
+            PerkCoins.text = balance.ToString("N0", nfi);
         }
     }
 
@@ -386,8 +386,7 @@ public class PerkBuy : MonoBehaviour {
 
     int GetRandom() {
         // The integer Range excludes its upper bound, so this returns 0, 1 or 2.
-        int rnd = UnityEngine.Random.Range(0, 3);
-        return rnd;
+        return UnityEngine.Random.Range(0, 3);
     }
 
     void OnDoneBuy(GameObject go, bool pressed = false) {
@@ -430,7 +429,7 @@ public class PerkBuy : MonoBehaviour {
     void OnDisable() {
         LukeTalk.checkFunds -= FundsCheck;
         IAPManager.purchaseSucceededEvent -= UpdateValue;
-        // These reset values are never read elsewhere in the shown code.
+        // These reset values are never read.
         perk_01_bought = -1;
         perk_02_bought = -1;
         perk_03_bought = -1;
