@@ -37,8 +37,7 @@ public class StoreBuyButton : MonoBehaviour {
 
 		if(tmpIapItem!=null)
 		{
-			string s =tmpIapItem.icon.spriteName.Replace("_1",string.Empty);
-			tmpIapItem.icon.spriteName = s;
+			tmpIapItem.icon.spriteName = tmpIapItem.icon.spriteName.Replace("_1",string.Empty);
 			
 			UIEventListener.Get(BuyButton).onClick-=tmpIapItem.Purchase;
 			if(tmpIapItem.selButton)
@@ -51,9 +50,8 @@ public class StoreBuyButton : MonoBehaviour {
 		
 		productId = id;
 
-		string a =tmpIapItem.icon.spriteName;
 		// The check keeps "_1" from being appended twice when the same item is picked again.
-		if(!a.Contains("_1"))
+		if(!tmpIapItem.icon.spriteName.Contains("_1"))
 		{
 			tmpIapItem.icon.spriteName = tmpIapItem.icon.spriteName+"_1";
 		}
@@ -78,8 +76,7 @@ public class StoreBuyButton : MonoBehaviour {
 	{
 		if(tmpIapItem!=null)
 		{
-			string s =tmpIapItem.icon.spriteName.Replace("_1",string.Empty);
-			tmpIapItem.icon.spriteName = s;
+			tmpIapItem.icon.spriteName = tmpIapItem.icon.spriteName.Replace("_1",string.Empty);
 			
 			UIEventListener.Get(BuyButton).onClick-=tmpIapItem.Purchase;
 			if(tmpIapItem.selButton){
