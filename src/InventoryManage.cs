@@ -30,7 +30,6 @@ public class InventoryManage : MonoBehaviour {
 			
 			if(iap != null){
 				obj = IAPManager.GetIAPObject(itemId[i]);
-				string id = itemId[i];
 				var json = DBManager.GetPlayerData(itemId[i]);
 				int amount = json.AsInt;
 				if(amount != 0){
