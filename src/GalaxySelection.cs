@@ -22,14 +22,14 @@ public class GalaxySelection : MonoBehaviour {
 	/// "jelly" to 2, "omega" to 3); a missing value reads as 0 and so stays locked.
 	/// </summary>
 	private void Start() {
-		JSONNode xpNode = DBManager.GetPlayerData("tutorial");
-		JSONNode xpNode1 = DBManager.GetPlayerData("zerganoid");
-		JSONNode xpNode2 = DBManager.GetPlayerData("jelly");
-		JSONNode xpNode3 = DBManager.GetPlayerData("omega");
+		JSONNode tutorialNode = DBManager.GetPlayerData("tutorial");
+		JSONNode zerganoidNode = DBManager.GetPlayerData("zerganoid");
+		JSONNode jellyNode = DBManager.GetPlayerData("jelly");
+		JSONNode omegaNode = DBManager.GetPlayerData("omega");
 		// Only the node matching this id is checked, and an id outside 0 to 3 leaves the button
 		// open.
 		if(id == 0){
-			if(xpNode.AsInt < 1){
+			if(tutorialNode.AsInt < 1){
 				SpriteCover.SetActive(true);
 				Lable.gameObject.SetActive(false);
 				// With the collider off, OnPress never fires, so a locked galaxy cannot be
@@ -37,20 +37,20 @@ public class GalaxySelection : MonoBehaviour {
 				coll.enabled = false;
 			}
 		} else if(id == 1){
-			if(xpNode1.AsInt < 1){
+			if(zerganoidNode.AsInt < 1){
 				SpriteCover.SetActive(true);
 				Lable.gameObject.SetActive(false);
 				coll.enabled = false;
 			}
 
 		}else if(id == 2){
-			if(xpNode2.AsInt < 1){
+			if(jellyNode.AsInt < 1){
 				SpriteCover.SetActive(true);
 				Lable.gameObject.SetActive(false);
 				coll.enabled = false;
 			}
 		}else if(id == 3){
-			if(xpNode3.AsInt < 1){
+			if(omegaNode.AsInt < 1){
 				SpriteCover.SetActive(true);
 				Lable.gameObject.SetActive(false);
 				coll.enabled = false;
