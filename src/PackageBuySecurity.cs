@@ -11,16 +11,16 @@ public class PackageBuySecurity : MonoBehaviour {
     void OnEnable() {
         IAPItem.onPackagePress += BlackOn;
         IAPListener.onPackageSuccess += BlackOff;
-        GoogleIABManager.purchaseFailedEvent+=HandlepurchaseCancelledEvent;
+        GoogleIABManager.purchaseFailedEvent+=HandlePurchaseFailedEvent;
     }
     void OnDisable()
     {
         IAPItem.onPackagePress -= BlackOn;
         IAPListener.onPackageSuccess -= BlackOff;
-        GoogleIABManager.purchaseFailedEvent-=HandlepurchaseCancelledEvent;
+        GoogleIABManager.purchaseFailedEvent-=HandlePurchaseFailedEvent;
     }
 
-    void HandlepurchaseCancelledEvent (string obj)
+    void HandlePurchaseFailedEvent (string obj)
     {
         BlackCover.SetActive(false);
     }
