@@ -16,7 +16,7 @@ public class StoreDescription : MonoBehaviour {
         ItemSelection.onDesc -= Description;
     }
     void Description(string description) {
-        // The text is now set all at once, and the WritingText coroutine is never started.
+        // The text is set all at once, and the WritingText coroutine is never started.
         StopCoroutine("WritingText"); ;
         storeDesc.text = null;
         
