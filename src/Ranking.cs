@@ -25,10 +25,6 @@ public class Ranking : MonoBehaviour
 
     public string URL;
 
-    /// <summary>
-    /// Rank and score strings are formatted with this en-US culture so the thousands separator is a
-    /// comma on every device.
-    /// </summary>
     public string secret;
     public GameObject prefab;
     public UILabel info;
@@ -71,6 +67,10 @@ public class Ranking : MonoBehaviour
 
     private bool _hasFriendPermision;
 
+    /// <summary>
+    /// Rank and score strings are formatted with this en-US culture so the thousands separator is a
+    /// comma on every device.
+    /// </summary>
     NumberFormatInfo nfi = new CultureInfo("en-US", false).NumberFormat;
 
     void Awake()
