@@ -304,20 +304,20 @@ public class Ranking : MonoBehaviour
             }
             // Centres a seven-row window on the current player. If the player is not found, the
             // last entry is used.
-            int playerID = curPlayerList.size == 0 ? 0 : curPlayerList.size - 1;
+            int playerIndex = curPlayerList.size == 0 ? 0 : curPlayerList.size - 1;
             for (int i = 0; i < curPlayerList.size; i++)
             {
                 Leaderboard player = curPlayerList[i];
                 if (!string.IsNullOrEmpty(curUserData.id) && player.id == curUserData.id)
                 {
-                    playerID = i;
+                    playerIndex = i;
                     break;
                 }
             }
             // Worked example with 20 entries and the player at index 1. The window starts as
             // -2..5, then shifts right to 0..7.
-            int pMin = playerID - 3;
-            int pMax = playerID + 4;
+            int pMin = playerIndex - 3;
+            int pMax = playerIndex + 4;
             // Slides the window left when it runs past the end of the list. Then it slides right
             // when it starts below zero. With fewer than seven entries the window ends up as 0..7,
             // and the rows past the end are hidden.
