@@ -40,9 +40,9 @@ public class GalaxyManager : MonoBehaviour {
 	/// </summary>
 	private void Awake(){
 
-		JSONNode xpNode = DBManager.GetPlayerData("tutorial");
+		JSONNode tutorialNode = DBManager.GetPlayerData("tutorial");
 		// First time
-		var newPlayer = xpNode.AsInt;
+		var newPlayer = tutorialNode.AsInt;
 
 		if(newPlayer == 0){
 			// Id 4 also picks bgCollection[4], so that array needs five entries while the button
