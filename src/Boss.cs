@@ -178,8 +178,8 @@ public class Boss : MonoBehaviour {
 			}
 			Vector3 diff = Bob.transform.position - transform.position;
 			diff.Normalize ();
-			// 57.29578 converts radians to degrees, so the boss faces along the vector to Bob.
-			float angle = Mathf.Atan2 (diff.y, diff.x) * 57.29578f;
+			// The boss faces along the vector to Bob.
+			float angle = Mathf.Atan2 (diff.y, diff.x) * Mathf.Rad2Deg;
 			transform.rotation = Quaternion.Euler (0, 0, angle);
 		}
 	}

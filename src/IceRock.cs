@@ -114,7 +114,7 @@ public class IceRock : MonoBehaviour {
 			}
 			Vector3 difference = Bob.transform.position - transform.position;
 			difference.Normalize();
-			float rotation_z = Mathf.Atan2(difference.y, difference.x) * 57.29578f ;
+			float rotation_z = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg ;
 			transform.rotation = Quaternion.Euler(0f, 0f, rotation_z);
 		}
 		else if (charMan.dead == true)
@@ -131,7 +131,7 @@ public class IceRock : MonoBehaviour {
 			}
 			Vector3 difference = deathPos.transform.position - transform.position;
 			difference.Normalize();
-			float rotation_z = Mathf.Atan2(difference.y, difference.x) * 57.29578f ;
+			float rotation_z = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg ;
 			transform.rotation = Quaternion.Euler(0f, 0f, rotation_z);
 		}
 	}
